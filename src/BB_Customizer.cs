@@ -424,7 +424,7 @@ public class BB_Customizer : MonoBehaviour
                         {
                                 if (Vehicle != null)
                                 {
-                                    Vehicle.Vehicle_ChangeMaterial_MP(Item.GetDBidx());
+                                    Vehicle.Vehicle_ChangeMaterial_MP(Item.GetDBidx(), null);
                                 }
 
                                 BB_LodoutData.instance.SaveMaterial(o);
@@ -462,12 +462,12 @@ public class BB_Customizer : MonoBehaviour
                         {
                                 if (Vehicle != null)
                                 {
-                                    Vehicle.Vehicle_ChangeAbility_MP(o.name);
+                                    Vehicle.Vehicle_ChangeAbility_MP(o.name, null);
 
                                     // Here useFx does not play a sound. It fires the ability once
                                     // on the hangar vehicle as a preview.
                                     if(useFx)
-                                        Vehicle.Vehicle_UseAbility_MP(o.name);
+                                        Vehicle.Vehicle_UseAbility_MP(o.name, null);
                                 }
 
                                 BB_LodoutData.instance.SaveAbility(o);

@@ -1221,7 +1221,7 @@ public class VehShip : Photon.MonoBehaviour
         var missiles = FindObjectsOfType(typeof(WeapBullet)) as WeapBullet[];
         foreach (var item in missiles)
         {
-            if (item.Targetibles != null && item.Targetibles.Target == this.gameObject)
+            if (item.Targetibles != null && item.Targetibles.Target.gameObject == this.gameObject)
             {
                 item.Targetibles = null;
             }
@@ -1247,7 +1247,7 @@ public class VehShip : Photon.MonoBehaviour
             if (t == null)
                 continue;
 
-            if (t._targetibleType != TargetableClassifiaction.AIR)
+            if (t._targetibleType != TargetibleType.Vehicle)
             {
                 continue;
             }
@@ -2943,6 +2943,8 @@ public class VehShip : Photon.MonoBehaviour
 
     void CheckTrigger(string name, bool leave)
     {
+        if (name == "MapTrigger")
+            ChangeLeaveProcess(leave);
     }
 
     void ChangeLeaveProcess(bool state)
