@@ -1,0 +1,5 @@
+public enum ItemUniqueType
+{
+    COMMON,
+    UNIQUE
+}

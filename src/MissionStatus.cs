@@ -1,0 +1,5 @@
+public enum MissionStatus
+{
+    FAILED,
+    COMPLETED
+}

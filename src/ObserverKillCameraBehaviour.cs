@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The observer's camera: follows the watched player's vehicle.
+/// </summary>
+public class ObserverKillCameraBehaviour : MonoBehaviour
+{
+    [HideInInspector]
+    public VehShip _currentPlayerTarger;
+
+    public float _distance = 30f;
+    public float _height = 8f;
+
+    /// <summary>
+    /// Vehicles of the other players in the round that can be watched.
+    /// </summary>
+    public List<VehShip> GetObservablePlayers()
+    {
+        List<VehShip> vehicles = new List<VehShip>();
+
+        foreach (Targetable target in GameMode.instance.Targets)
+        {
+            if (target == null)
+                continue;
+
+            VehShip vehicle = target.GetVehicle();
+            if (vehicle != null && !vehicle._isGlobalPlayer && !vehicle.IsObserver)
+                vehicles.Add(vehicle);
+        }
+
+        return vehicles;
+    }
+
+    /// <summary>
+    /// Watches the next player after the current one, from the first again after the last.
+    /// </summary>
+    public void NextPlayerTarget()
+    {
+        List<VehShip> vehicles = GetObservablePlayers();
+
+        if (vehicles.Count == 0)
+        {
+            _currentPlayerTarger = null;
+            return;
+        }
+
+        int index = vehicles.IndexOf(_currentPlayerTarger) + 1;
+        _currentPlayerTarger = vehicles[index % vehicles.Count];
+    }
+
+    void LateUpdate()
+    {
+        if (_currentPlayerTarger == null)
+            return;
+
+        Transform target = _currentPlayerTarger.transform;
+        transform.position = target.position - target.forward * _distance + target.up * _height;
+        transform.LookAt(target);
+    }
+}

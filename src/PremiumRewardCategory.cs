@@ -1,0 +1,5 @@
+public enum PremiumRewardCategory
+{
+    Currency,
+    Ships
+}

@@ -1,0 +1,6 @@
+public enum PremiumRewardPrice
+{
+    Free,
+    ByAds,
+    ByReal
+}

@@ -1,0 +1,5 @@
+public enum PremiumRewardType
+{
+    Currency,
+    RandomItem
+}

@@ -1,0 +1,6 @@
+// Launch type: forward - launch forward, drop down - missile stealth
+public enum ProjectilLaunchType
+{
+    FORWARD,
+    DROPDOWN
+}

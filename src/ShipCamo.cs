@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Paints the ship model: every renderer below it takes the camouflage material, except the
+/// glass and parts tagged "SkipMaterial".
+/// </summary>
+public class ShipCamo : MonoBehaviour
+{
+    private Material _camouflage;
+
+    public Material Camouflage
+    {
+        get
+        {
+            return _camouflage;
+        }
+        set
+        {
+            _camouflage = value;
+
+            foreach (Renderer r in GetComponentsInChildren<Renderer>(true))
+            {
+                if (r.name == "Glass" || r.tag == "SkipMaterial")
+                    continue;
+
+                r.material = value;
+            }
+        }
+    }
+}

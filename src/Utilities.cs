@@ -1,0 +1,69 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+
+public static class Utilities
+{
+    public static void Collec()
+    {
+        GC.Collect();
+    }
+
+    /// <summary>
+    /// Pitch (x) and yaw (y) in degrees that turn from's heading toward the target.
+    /// </summary>
+    public static Vector3 GetAngleToTarget(Transform from, Vector3 target)
+    {
+        Vector3 look = Quaternion.LookRotation(target - from.position).eulerAngles;
+        Vector3 current = from.eulerAngles;
+
+        return new Vector3(AngleBetween(current.x, look.x), AngleBetween(current.y, look.y), 0f);
+    }
+
+    // Shortest signed turn from a to b, -180..180.
+    private static float AngleBetween(float a, float b)
+    {
+        float d = (b - a) % 360f;
+        if (d > 180f)
+            d -= 360f;
+        if (d < -180f)
+            d += 360f;
+        return d;
+    }
+
+    /// <summary>
+    /// The menu/hangar scene is the one with the customizer.
+    /// </summary>
+    public static bool IsMainMenu()
+    {
+        return BB_Customizer.instance != null;
+    }
+
+    public static RoundType GetRounType()
+    {
+        return (RoundType)GameMode.instance.GetCurrentMode();
+    }
+
+    public static Sprite GetRankIcon(int level)
+    {
+        return BB_PlayerInfo.instance.GetRankIconSprite(level);
+    }
+
+    public static string TimeStampToTimeString(TimeSpan ts)
+    {
+        return string.Format("{0:00}:{1:00}:{2:00}", (int)ts.TotalHours, ts.Minutes, ts.Seconds);
+    }
+
+    /// <summary>
+    /// "rrggbb" or "rrggbbaa" without "#", for example "ffa500ff" is orange.
+    /// </summary>
+    public static Color HexToColor(string hex)
+    {
+        float r = int.Parse(hex.Substring(0, 2), NumberStyles.HexNumber) / 255f;
+        float g = int.Parse(hex.Substring(2, 2), NumberStyles.HexNumber) / 255f;
+        float b = int.Parse(hex.Substring(4, 2), NumberStyles.HexNumber) / 255f;
+        float a = hex.Length >= 8 ? int.Parse(hex.Substring(6, 2), NumberStyles.HexNumber) / 255f : 1f;
+
+        return new Color(r, g, b, a);
+    }
+}

@@ -1,0 +1,6 @@
+public enum WeaponClassification
+{
+    PRIMARY,
+    SECONDARY,
+    SHIPSPECIALWEAPON
+}

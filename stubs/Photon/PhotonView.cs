@@ -1,0 +1,126 @@
+// Stand-in for Photon PUN classic's PhotonView (network identity of an object; RPCs run on this client only).
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public class PhotonView : Photon.MonoBehaviour
+{
+    // 0: a scene object (no owner); otherwise the owning player's ID.
+    public int ownerId;
+
+    int _viewID;
+
+    public int viewID
+    {
+        get
+        {
+            if (_viewID == 0)
+                _viewID = PhotonNetwork.AllocateViewID(this);
+            return _viewID;
+        }
+        set
+        {
+            PhotonNetwork.SetViewID(this, _viewID, value);
+            _viewID = value;
+        }
+    }
+
+    public new PhotonPlayer owner
+    {
+        get { return PhotonPlayer.Find(ownerId); }
+    }
+
+    public bool isMine
+    {
+        get { return ownerId == PhotonNetwork.player.ID || (ownerId == 0 && PhotonNetwork.isMasterClient); }
+    }
+
+    void Awake()
+    {
+        if (_viewID == 0)
+            _viewID = PhotonNetwork.AllocateViewID(this);
+    }
+
+    public static PhotonView Find(int viewID)
+    {
+        return PhotonNetwork.FindView(viewID);
+    }
+
+    public void RPC(string methodName, PhotonTargets target, params object[] parameters)
+    {
+        // Others and OthersBuffered reach nobody: no other client is connected.
+        bool here = target == PhotonTargets.All || target == PhotonTargets.AllBuffered
+            || target == PhotonTargets.AllViaServer || target == PhotonTargets.AllBufferedViaServer
+            || (target == PhotonTargets.MasterClient && PhotonNetwork.isMasterClient);
+        if (here)
+            ExecuteRpc(methodName, parameters);
+    }
+
+    public void RPC(string methodName, PhotonPlayer targetPlayer, params object[] parameters)
+    {
+        if (targetPlayer != null && targetPlayer.isLocal)
+            ExecuteRpc(methodName, parameters);
+    }
+
+    void ExecuteRpc(string methodName, object[] parameters)
+    {
+        PhotonMessageInfo info = new PhotonMessageInfo();
+        info.sender = PhotonNetwork.player;
+        info.photonView = this;
+        info.timestamp = Time.time;
+
+        bool found = false;
+        foreach (UnityEngine.MonoBehaviour component in GetComponents<UnityEngine.MonoBehaviour>())
+        {
+            object[] args;
+            MethodInfo method = FindRpcMethod(component.GetType(), methodName, parameters, info, out args);
+            if (method == null)
+                continue;
+            found = true;
+            method.Invoke(component, BindingFlags.DoNotWrapExceptions, null, args, null);
+        }
+        if (!found)
+            Debug.LogError("PhotonView with ID " + viewID + " has no method \"" + methodName + "\" that takes " + parameters.Length + " argument(s).");
+    }
+
+    static MethodInfo FindRpcMethod(System.Type type, string methodName, object[] parameters, PhotonMessageInfo info, out object[] args)
+    {
+        const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        for (System.Type t = type; t != null && t != typeof(UnityEngine.MonoBehaviour); t = t.BaseType)
+        {
+            foreach (MethodInfo method in t.GetMethods(flags))
+            {
+                if (method.Name != methodName)
+                    continue;
+                ParameterInfo[] declared = method.GetParameters();
+                if (declared.Length == parameters.Length && Fits(declared, parameters))
+                {
+                    args = parameters;
+                    return method;
+                }
+                if (declared.Length == parameters.Length + 1
+                    && declared[parameters.Length].ParameterType == typeof(PhotonMessageInfo)
+                    && Fits(declared, parameters))
+                {
+                    List<object> withInfo = new List<object>(parameters);
+                    withInfo.Add(info);
+                    args = withInfo.ToArray();
+                    return method;
+                }
+            }
+        }
+        args = null;
+        return null;
+    }
+
+    static bool Fits(ParameterInfo[] declared, object[] parameters)
+    {
+        for (int i = 0; i < parameters.Length; i++)
+        {
+            System.Type p = declared[i].ParameterType;
+            if (parameters[i] == null ? p.IsValueType : !p.IsInstanceOfType(parameters[i]))
+                return false;
+        }
+        return true;
+    }
+}

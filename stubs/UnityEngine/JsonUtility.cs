@@ -1,0 +1,20 @@
+// Stand-in for Unity's UnityEngine.JsonUtility (engine not available here): System.Text.Json with public fields included.
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class JsonUtility
+    {
+        private static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true };
+
+        public static T FromJson<T>(string json)
+        {
+            return JsonSerializer.Deserialize<T>(json, Options);
+        }
+
+        public static string ToJson(object obj)
+        {
+            return JsonSerializer.Serialize(obj, obj.GetType(), Options);
+        }
+    }
+}

@@ -1,0 +1,56 @@
+// Stand-in for Unity's UnityEngine.PlayerPrefs (engine not available here; kept in memory).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class PlayerPrefs
+    {
+        private static readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+
+        static PlayerPrefs()
+        {
+            EngineHost.Cleared += OnCleared;
+        }
+
+        public static string GetString(string key, string defaultValue = "")
+        {
+            object value;
+            return _values.TryGetValue(key, out value) && value is string ? (string)value : defaultValue;
+        }
+
+        public static void SetString(string key, string value)
+        {
+            _values[key] = value;
+        }
+
+        public static int GetInt(string key, int defaultValue = 0)
+        {
+            object value;
+            return _values.TryGetValue(key, out value) && value is int ? (int)value : defaultValue;
+        }
+
+        public static void SetInt(string key, int value)
+        {
+            _values[key] = value;
+        }
+
+        public static bool HasKey(string key)
+        {
+            return _values.ContainsKey(key);
+        }
+
+        public static void DeleteKey(string key)
+        {
+            _values.Remove(key);
+        }
+
+        private static void OnCleared()
+        {
+            _values.Clear();
+        }
+
+        public static void Save()
+        {
+        }
+    }
+}

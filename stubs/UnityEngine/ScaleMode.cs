@@ -1,0 +1,10 @@
+// Stand-in for Unity's UnityEngine.ScaleMode (engine not available here).
+namespace UnityEngine
+{
+    public enum ScaleMode
+    {
+        StretchToFill,
+        ScaleAndCrop,
+        ScaleToFit
+    }
+}

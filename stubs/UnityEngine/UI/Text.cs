@@ -1,0 +1,18 @@
+// Stand-in for Unity's UnityEngine.UI.Text (engine not available here).
+namespace UnityEngine.UI
+{
+    public class Text : Graphic
+    {
+        [SerializeField]
+        string m_Text = "";
+
+        public int fontSize = 14;
+        public bool supportRichText = true;
+
+        public virtual string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? ""; }
+        }
+    }
+}
