@@ -14,14 +14,17 @@ public class KillLogUI : MonoBehaviour
     public List<string> Lines = new List<string>();
 
     /// <summary>
-    /// VehShip.KillMessage_MP passes the shooter first, then the victim; a suicide passes the same
-    /// player twice.
+    /// VehShip.KillMessage_MP passes the shooter first, then the victim's owner; a suicide passes
+    /// the same player twice and no weapon. A craft without a player (AI) shot down by the local
+    /// player gives the same player twice with the weapon.
     /// </summary>
     public void LogKill(PhotonPlayer killer, PhotonPlayer victim, string weapon)
     {
         string line;
-        if (killer == victim)
+        if (string.IsNullOrEmpty(weapon))
             line = PlayerName(victim) + " [x]";
+        else if (killer == victim)
+            line = PlayerName(killer) + " [" + weapon + "]";
         else
             line = PlayerName(killer) + " [" + weapon + "] " + PlayerName(victim);
 

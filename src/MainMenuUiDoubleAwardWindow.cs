@@ -59,13 +59,13 @@ public class MainMenuUiDoubleAwardWindow : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Expects DoubleAward to have run first, since the calculator reference is looked up only
-    /// there.
-    /// </summary>
     public void OnClickClose()
     {
         _doubleRewardRectTransform.gameObject.SetActive(false);
+        if (_menuUiRewardCalculatorBehaviour == null)
+        {
+            _menuUiRewardCalculatorBehaviour = FindObjectOfType<MainMenuUiRewardCalculatorBehaviour>();
+        }
         _menuUiRewardCalculatorBehaviour.Close();
     }
 }

@@ -125,9 +125,7 @@ public class TurretAritifitialInteligence : MonoBehaviour
 			Vector3 dirToPlayer = transform.InverseTransformDirection((target.Target.transform.position - transform.position).normalized);
 			Quaternion quatProj = Quaternion.LookRotation(dirToPlayer , Vector3.up);
 
-			// eulerAngles.y lies in 0..360, so this holds only for bearings from 0° to 10° to one
-			// side. A few degrees the other way reads near 350°.
-			_turretOnTarget = Mathf.Abs(quatProj.eulerAngles.y) <= 10.0f;
+			_turretOnTarget = Mathf.Abs(Mathf.DeltaAngle(0f, quatProj.eulerAngles.y)) <= 10.0f;
 		}
 		#endregion Turret rotating up-down
 	}

@@ -32,11 +32,11 @@ public static class Utilities
     }
 
     /// <summary>
-    /// The menu/hangar scene is the one with the customizer.
+    /// The menu/hangar scene is the one with the hangar customizer (the battle's has isHangar off).
     /// </summary>
     public static bool IsMainMenu()
     {
-        return BB_Customizer.instance != null;
+        return BB_Customizer.instance != null && BB_Customizer.instance.isHangar;
     }
 
     public static RoundType GetRounType()

@@ -3919,7 +3919,7 @@ public class VehShip : Photon.MonoBehaviour
             Vehicle_StreakFxEnable(!IsObserver);
 
             if (Hud.instance != null)
-                Hud.instance.SetEnableDraw(IsObserver, IsObserver, false);
+                Hud.instance.SetEnableDraw(!IsObserver, !IsObserver, false);
 
             if (CameraControl.instance != null)
                 CameraControl.instance.gameObject.SetActive(!IsObserver);

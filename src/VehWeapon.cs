@@ -296,10 +296,8 @@ public class VehWeapon : MonoBehaviour {
             }
         }
 
-        // The && binds tighter than ||, so this reads as (target-only and targets present and
-        // firing) or out of ammo or overheated. The first case ends the launch on every step in
-        // which it holds.
-        if (_onlyFoTarget && VehicleTargets.Count > 0 && _fireProcess || !Weapon_AmmoSet() || WeaponOverheatState())
+        // A target-only launch ends when its targets are gone, or when out of ammo or overheated.
+        if (_onlyFoTarget && VehicleTargets.Count == 0 && _fireProcess || !Weapon_AmmoSet() || WeaponOverheatState())
         {
             Weapon_LauchStop();
         }

@@ -1,12 +1,23 @@
 // Stand-in for Unity's UnityEngine.Animation (legacy animation; engine not available here).
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class Animation : Behaviour
     {
-        // No clips are kept here, so a play ends at once.
+        // The clips the scene gives the component; a clip plays for its length. Without clips a play ends at once.
+        readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
+        float playEnd;
+        string playing;
+
         public bool isPlaying
         {
-            get { return false; }
+            get { return Time.time < playEnd; }
+        }
+
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            clips[newName] = clip;
         }
 
         public bool Play()
@@ -16,20 +27,29 @@ namespace UnityEngine
 
         public bool Play(string animation)
         {
+            AnimationClip clip;
+            if (clips.TryGetValue(animation, out clip))
+            {
+                playing = animation;
+                playEnd = Time.time + clip.length;
+            }
             return true;
         }
 
         public void Stop()
         {
+            playEnd = 0f;
         }
 
         public void Stop(string name)
         {
+            if (name == playing)
+                playEnd = 0f;
         }
 
         public bool IsPlaying(string name)
         {
-            return false;
+            return name == playing && isPlaying;
         }
     }
 }
