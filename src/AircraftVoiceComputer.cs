@@ -10,9 +10,6 @@ public class AircraftVoiceComputer : MonoBehaviour
     public AudioClip[] _voices = new AudioClip[0];
     public float _volume = 1f;
 
-    [HideInInspector]
-    public AudioClip LastVoice;
-
     private VehShip _vehicle;
     private Queue<AudioClip> _queue = new Queue<AudioClip>();
     private AudioSource _speaking;
@@ -29,7 +26,6 @@ public class AircraftVoiceComputer : MonoBehaviour
 
     public void AddVoice(AudioClip clip)
     {
-        LastVoice = clip;
         if (clip != null)
             _queue.Enqueue(clip);
     }

@@ -22,8 +22,7 @@ public class ArrowButton : MonoBehaviour
     {
         _currentIndex = Content.IndexOf(content);
 
-        if (_contentText != null)
-            _contentText.text = content.DisplayName;
+        _contentText.text = content.DisplayName;
 
         if (OnContenChanged != null)
             OnContenChanged(content);
@@ -41,9 +40,6 @@ public class ArrowButton : MonoBehaviour
 
     private void Step(int direction)
     {
-        if (Content.Count == 0)
-            return;
-
         int index = (_currentIndex + direction + Content.Count) % Content.Count;
         SelectContent(Content[index]);
     }

@@ -23,7 +23,7 @@ public class BB_Ability_Base : MonoBehaviour
 
     void Start()
     {
-        if (_sendFireAbilityEvents && _abVehicle != null)
+        if (_sendFireAbilityEvents)
         {
             _abVehicle.OnSpecialAbilityFire();
         }

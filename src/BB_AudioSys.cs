@@ -18,7 +18,7 @@ public class BB_AudioSys : MonoBehaviour
     /// </summary>
     public AudioSource Play(AudioClip clip, Transform parent, float volume = 1f, float pitch = 1f, bool follow = true, bool loop = false)
     {
-        GameObject go = new GameObject("Sound " + (clip != null ? clip.name : string.Empty));
+        GameObject go = new GameObject("Sound");
         go.transform.position = parent.position;
         if (follow)
             go.transform.parent = parent;

@@ -19,11 +19,8 @@ public class BB_Consumable_Base : MonoBehaviour
         Destroy(gameObject, _abLifeTime);
     }
 
-    /// <summary>
-    /// A consumable is used only by a living vehicle.
-    /// </summary>
     public bool ConsumablePreUseCheck(VehShip v)
     {
-        return v != null && !v.Vehicle_GetDeathStatus();
+        return !v.Vehicle_GetDeathStatus();
     }
 }

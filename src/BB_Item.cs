@@ -20,9 +20,6 @@ public class BB_Item : MonoBehaviour
 
     public Sprite _icon;
 
-    /// <summary>
-    /// DB idx of the ships this item fits; empty means every ship.
-    /// </summary>
     public List<string> _supportedShips = new List<string>();
 
     public string GetClass()

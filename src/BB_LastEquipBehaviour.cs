@@ -40,9 +40,6 @@ public class BB_LastEquipBehaviour : MonoBehaviour
         return equip;
     }
 
-    /// <summary>
-    /// Writes the loadout now equipped in BB_LodoutData; an empty slot is stored empty.
-    /// </summary>
     public void SaveAll()
     {
         BB_LodoutData data = BB_LodoutData.instance;

@@ -35,9 +35,6 @@ public class BB_LodoutData : MonoBehaviour
         DontDestroyOnLoad(gameObject);
     }
 
-    /// <summary>
-    /// Every item prefab: ships, primary and secondary weapons, colors and abilities.
-    /// </summary>
     public GameObject[] Items
     {
         get
@@ -56,22 +53,15 @@ public class BB_LodoutData : MonoBehaviour
     {
         foreach (GameObject o in Items)
         {
-            BB_Item item = o.GetComponent<BB_Item>();
-            if (item != null && item.GetDBidx() == id)
+            if (o.GetComponent<BB_Item>().GetDBidx() == id)
                 return o;
         }
         return null;
     }
 
-    /// <summary>
-    /// False when an equipped item is not in the player's inventory.
-    /// </summary>
     public bool CanStartBattle()
     {
         BlackBirdPlayerInventory inventory = FindObjectOfType<BlackBirdPlayerInventory>();
-        if (inventory == null)
-            return true;
-
         GameObject[] equipped = { _ship, _primaryWeapon, _secondaryWeapon, _material, _ability };
         foreach (GameObject o in equipped)
         {
@@ -132,9 +122,6 @@ public class BB_LodoutData : MonoBehaviour
         return _material;
     }
 
-    /// <summary>
-    /// Same slot as GetMaterial.
-    /// </summary>
     public GameObject GetColor()
     {
         return _material;

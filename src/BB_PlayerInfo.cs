@@ -9,7 +9,6 @@ public class BB_PlayerInfo : MonoBehaviour
 {
     public static BB_PlayerInfo instance;
 
-    public string _playerName;
     public bool _vip;
     public bool _moderator;
 
@@ -35,7 +34,6 @@ public class BB_PlayerInfo : MonoBehaviour
 
     public void LoadProfile(ProfileJson profile)
     {
-        _playerName = profile.name;
         _vip = profile.vip;
         _moderator = profile.moderator;
         _lastEquip = profile.smx;
@@ -85,9 +83,6 @@ public class BB_PlayerInfo : MonoBehaviour
         return _rankIcons[rank - 1];
     }
 
-    /// <summary>
-    /// Upgrade level of a bought item, 0 when it is not owned.
-    /// </summary>
     public int FindBuyedItem(string idx)
     {
         PlayerInventoryItem item = FindObjectOfType<BlackBirdPlayerInventory>().GetAllPlayerItems().Find(i => i._id == idx);
@@ -122,8 +117,7 @@ public class BB_PlayerInfo : MonoBehaviour
     /// </summary>
     public void CheckOperation()
     {
-        if (BB_RequestOperator.instance != null)
-            BB_RequestOperator.instance.StartOperator();
+        BB_RequestOperator.instance.StartOperator();
     }
 
     /// <summary>
@@ -134,11 +128,8 @@ public class BB_PlayerInfo : MonoBehaviour
         ProfileJson profile = Kostyl.profile_from_json;
 
         CurrencyBehaviour currency = FindObjectOfType<CurrencyBehaviour>();
-        if (currency != null)
-        {
-            currency.AddCurrency(CurrencyType.SOFT, profile.money - (int)currency.GetCurency(CurrencyType.SOFT).Value);
-            currency.AddCurrency(CurrencyType.HARD, profile.gold - (int)currency.GetCurency(CurrencyType.HARD).Value);
-        }
+        currency.AddCurrency(CurrencyType.SOFT, profile.money - (int)currency.GetCurency(CurrencyType.SOFT).Value);
+        currency.AddCurrency(CurrencyType.HARD, profile.gold - (int)currency.GetCurency(CurrencyType.HARD).Value);
 
         MainMenuUiAircraftSliderMenu slider = FindObjectOfType<MainMenuUiAircraftSliderMenu>();
         if (slider != null)

@@ -37,11 +37,7 @@ public class BillingManager : MonoBehaviour
 
     PremiumShopItem GetShopItem(string productId)
     {
-        UOW_PremiumShop shop = FindObjectOfType<UOW_PremiumShop>();
-        if (shop == null)
-            return null;
-
-        foreach (PremiumShopItem item in shop._allItemList)
+        foreach (PremiumShopItem item in FindObjectOfType<UOW_PremiumShop>()._allItemList)
         {
             if (item.Name == productId)
                 return item;

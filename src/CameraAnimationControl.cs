@@ -8,9 +8,6 @@ public class CameraAnimationControl : MonoBehaviour
 {
     private Animator _root;
 
-    [HideInInspector]
-    public bool IsLanding;
-
     public void Initialization(CameraControl cam, VehShip vehicle, Animator root)
     {
         _root = root;
@@ -28,8 +25,6 @@ public class CameraAnimationControl : MonoBehaviour
 
     void SetLanding(bool state)
     {
-        IsLanding = state;
-
         if (_root != null)
             _root.SetBool("Landing", state);
     }

@@ -8,9 +8,6 @@ public class CurrencyOffer : MonoBehaviour
 {
     public List<CurrencyCost> _costs = new List<CurrencyCost>();
 
-    /// <summary>
-    /// Sum of all the price amounts; used to rank items from cheap to expensive.
-    /// </summary>
     public int GetCostMagnitude()
     {
         int magnitude = 0;

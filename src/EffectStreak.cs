@@ -34,8 +34,7 @@ public class EffectStreak : MonoBehaviour
         _stage = stage;
         for (int i = 0; i < _stages.Length; i++)
         {
-            if (_stages[i] != null)
-                _stages[i].SetActive(i == stage);
+            _stages[i].SetActive(i == stage);
         }
     }
 
@@ -43,8 +42,7 @@ public class EffectStreak : MonoBehaviour
     {
         foreach (Transform t in _engines)
         {
-            if (t != null)
-                t.localRotation = Quaternion.Euler(x, y, 0f);
+            t.localRotation = Quaternion.Euler(x, y, 0f);
         }
     }
 
@@ -54,8 +52,7 @@ public class EffectStreak : MonoBehaviour
 
         foreach (Transform t in _flames)
         {
-            if (t != null)
-                t.localScale = new Vector3(1f, 1f, _flameLength);
+            t.localScale = new Vector3(1f, 1f, _flameLength);
         }
     }
 
@@ -63,8 +60,7 @@ public class EffectStreak : MonoBehaviour
     {
         foreach (GameObject go in _streaks)
         {
-            if (go != null)
-                go.SetActive(state);
+            go.SetActive(state);
         }
     }
 

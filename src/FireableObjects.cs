@@ -9,17 +9,14 @@ public class FireableObjects : MonoBehaviour
     public float _healthMax = 100f;
 
     // Health restored per second by Regeneration.
-    public float _regenSpeed = 0f;
+    public float _regenSpeed;
 
     [HideInInspector]
-    public bool RewardWasSended = false;
+    public bool RewardWasSended;
 
     // True while the vehicle evades (roll), see Vehicle_SetCantHit.
-    private bool _canHit = false;
+    private bool _canHit;
 
-    /// <summary>
-    /// Lowers the health. A dead object takes no more damage. Returns true when this damage killed it.
-    /// </summary>
     public bool AddDamage(GameObject damaged, float damage)
     {
         if (_health <= 0f)
@@ -83,13 +80,10 @@ public class FireableObjects : MonoBehaviour
         return _healthMax;
     }
 
-    /// <summary>
-    /// Health fraction 0..1, or 0..100 when inPercent is set.
-    /// </summary>
-    public float GetHealthProc(bool inPercent)
+    // Health fraction 0..1.
+    public float GetHealthProc(bool b)
     {
-        float proc = _healthMax > 0f ? _health / _healthMax : 0f;
-        return inPercent ? proc * 100f : proc;
+        return _health / _healthMax;
     }
 
     public void SetCanHit(bool value)

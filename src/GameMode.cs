@@ -45,7 +45,7 @@ public class GameMode : MonoBehaviour
 
     public Targetable FindTargetByGameObject(GameObject go)
     {
-        return _targets.Find(t => t != null && t.gameObject == go);
+        return _targets.Find(t => t.gameObject == go);
     }
 
     public int GetCurrentMode()
@@ -58,9 +58,6 @@ public class GameMode : MonoBehaviour
         return (int)_roundType;
     }
 
-    /// <summary>
-    /// One of the respawn points, picked at random.
-    /// </summary>
     public Transform GetRepawnPoint()
     {
         return _respawnPoints[Random.Range(0, _respawnPoints.Length)];

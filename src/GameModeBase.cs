@@ -14,17 +14,17 @@ public class GameModeBase : MonoBehaviour
     [HideInInspector]
     public int _launchedMissiles;
 
-    public virtual void OnKIllObject()
+    public void OnKIllObject()
     {
         _killedObjects++;
     }
 
-    public virtual void OnPlayerDestroyTarget()
+    public void OnPlayerDestroyTarget()
     {
         _destroyedTargets++;
     }
 
-    public virtual void OnPlayerLaunchMissile()
+    public void OnPlayerLaunchMissile()
     {
         _launchedMissiles++;
     }

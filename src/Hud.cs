@@ -25,8 +25,6 @@ public class Hud : MonoBehaviour
     [HideInInspector]
     public bool HitMarker;
     [HideInInspector]
-    public int HitCount;
-    [HideInInspector]
     public bool Autodistruct;
     [HideInInspector]
     public int AutodistructTime;
@@ -75,7 +73,6 @@ public class Hud : MonoBehaviour
 
     public void HitTarget()
     {
-        HitCount++;
         HitMarker = true;
         _hitMarkerTimer = _hitMarkerTime;
     }

@@ -13,11 +13,9 @@ public static class Kostyl
 [Serializable]
 public class ProfileJson
 {
-    public string id = string.Empty;
     public string name = string.Empty;
     public int money;
     public int gold;
-    public int frags;
     public bool vip;
     public bool moderator;
     public string smx = string.Empty;

@@ -10,9 +10,6 @@ public class LeaveBattleBehaviour : MonoBehaviour
 
     public void LeaveGame()
     {
-        if (_leftBattle)
-            return;
-
         _leftBattle = true;
         Application.LoadLevel(0);
     }

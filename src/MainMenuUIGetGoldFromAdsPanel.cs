@@ -12,9 +12,6 @@ public class MainMenuUIGetGoldFromAdsPanel : MonoBehaviour
     private bool _isTimer;
     private float _timerStart;
 
-    /// <summary>
-    /// No ad is shown while the delay runs. A finished ad starts the delay.
-    /// </summary>
     public void GetGoldWithCallback(Action<ShowResult> callback)
     {
         if (IsTimer())

@@ -23,9 +23,6 @@ public class MainMenuUiAircraftSliderMenu : MonoBehaviour
         GenerateScrollView();
     }
 
-    /// <summary>
-    /// Rebuilds the entries from the loadout data.
-    /// </summary>
     public void GenerateScrollView()
     {
         foreach (GameObject entry in _entries)
@@ -40,7 +37,7 @@ public class MainMenuUiAircraftSliderMenu : MonoBehaviour
         foreach (GameObject o in BB_LodoutData.instance.Items)
         {
             BB_Item item = o.GetComponent<BB_Item>();
-            if (item == null || item._itemClass != SortCategory)
+            if (item._itemClass != SortCategory)
                 continue;
 
             GameObject entry = Instantiate(_entryTemplate) as GameObject;
@@ -62,9 +59,6 @@ public class MainMenuUiAircraftSliderMenu : MonoBehaviour
         return index < 0 ? null : _entries[index];
     }
 
-    /// <summary>
-    /// Highlights the entry (when it has a HighlighterUi) and equips its item.
-    /// </summary>
     public void SelectScrollViewitem(GameObject item)
     {
         int index = _entries.IndexOf(item);

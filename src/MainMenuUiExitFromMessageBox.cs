@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// "Leave the game?" box. Accept runs OnQuitAcceptCustomAction; both buttons close the box.
+/// "Leave the game?" box. Accept closes it and runs OnQuitAcceptCustomAction.
 /// </summary>
 public class MainMenuUiExitFromMessageBox : MonoBehaviour
 {
@@ -14,10 +14,5 @@ public class MainMenuUiExitFromMessageBox : MonoBehaviour
 
         if (OnQuitAcceptCustomAction != null)
             OnQuitAcceptCustomAction();
-    }
-
-    public void OnCancelPress()
-    {
-        gameObject.SetActive(false);
     }
 }

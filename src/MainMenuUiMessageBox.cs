@@ -41,29 +41,20 @@ public class MainMenuUiMessageBox : MonoBehaviour
 
     public void OnAcceptClick()
     {
-        Action callback = _onAccept;
-        Hide();
-        if (callback != null)
-            callback();
+        OnCloseClick();
+        if (_onAccept != null)
+            _onAccept();
     }
 
     public void OnCancelClick()
     {
-        Action callback = _onCancel;
-        Hide();
-        if (callback != null)
-            callback();
+        OnCloseClick();
+        if (_onCancel != null)
+            _onCancel();
     }
 
     public void OnCloseClick()
     {
-        Hide();
-    }
-
-    private void Hide()
-    {
-        _onAccept = null;
-        _onCancel = null;
         _window.SetActive(false);
     }
 }

@@ -12,18 +12,12 @@ public class ObserverKillCameraBehaviour : MonoBehaviour
     public float _distance = 30f;
     public float _height = 8f;
 
-    /// <summary>
-    /// Vehicles of the other players in the round that can be watched.
-    /// </summary>
     public List<VehShip> GetObservablePlayers()
     {
         List<VehShip> vehicles = new List<VehShip>();
 
         foreach (Targetable target in GameMode.instance.Targets)
         {
-            if (target == null)
-                continue;
-
             VehShip vehicle = target.GetVehicle();
             if (vehicle != null && !vehicle._isGlobalPlayer && !vehicle.IsObserver)
                 vehicles.Add(vehicle);
@@ -32,9 +26,6 @@ public class ObserverKillCameraBehaviour : MonoBehaviour
         return vehicles;
     }
 
-    /// <summary>
-    /// Watches the next player after the current one, from the first again after the last.
-    /// </summary>
     public void NextPlayerTarget()
     {
         List<VehShip> vehicles = GetObservablePlayers();

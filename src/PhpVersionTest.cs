@@ -18,76 +18,54 @@ public class PhpVersionTest : MonoBehaviour
         I = this;
     }
 
-    /// <summary>
-    /// Asks for the profile; a non-empty login signs in as that player first.
-    /// </summary>
-    public void GetProfile(string login = "")
+    public void GetProfile(string s = "")
     {
-        if (!string.IsNullOrEmpty(login))
-            _playerId = login;
-
-        Send("profile.php", PlayerForm(), OnProfile);
+        Send("profile.php", OnProfile);
     }
 
     public void BuyItem(string idx, int price, int priceGold, int cnt)
     {
-        WWWForm form = PlayerForm();
-        form.AddField("idx", idx);
-        form.AddField("price", price);
-        form.AddField("gold", priceGold);
-        form.AddField("cnt", cnt);
-        Send("buy.php", form, OnBuy);
+        Send("buy.php", OnBuy, "idx", idx, "price", price, "gold", priceGold, "cnt", cnt);
     }
 
     public void AddItem(string idx, int cnt)
     {
-        WWWForm form = PlayerForm();
-        form.AddField("idx", idx);
-        form.AddField("cnt", cnt);
-        Send("additem.php", form, null);
+        Send("additem.php", null, "idx", idx, "cnt", cnt);
     }
 
     public void SetSMX(string smx)
     {
-        WWWForm form = PlayerForm();
-        form.AddField("smx", smx);
-        Send("smx.php", form, null);
+        Send("smx.php", null, "smx", smx);
     }
 
     public void AddKillRewards(int frags, int money)
     {
-        WWWForm form = PlayerForm();
-        form.AddField("frags", frags);
-        form.AddField("money", money);
-        Send("reward.php", form, null);
+        Send("reward.php", null, "frags", frags, "money", money);
     }
 
     public void GetLeads()
     {
-        Send("leaders.php", PlayerForm(), OnLeaders);
+        Send("leaders.php", OnLeaders);
     }
 
     public void GetFleets()
     {
-        Send("fleet.php", PlayerForm(), OnFleets);
+        Send("fleet.php", OnFleets);
     }
 
     public void CreateFleet(string name)
     {
-        WWWForm form = PlayerForm();
-        form.AddField("name", name);
-        Send("createfleet.php", form, OnFleetCreated);
+        Send("createfleet.php", OnFleetCreated, "name", name);
     }
 
-    WWWForm PlayerForm()
+    // fields are name, value pairs sent after the player id.
+    void Send(string page, Action<string> onAnswer, params object[] fields)
     {
         WWWForm form = new WWWForm();
         form.AddField("id", _playerId);
-        return form;
-    }
+        for (int i = 0; i < fields.Length; i += 2)
+            form.AddField((string)fields[i], fields[i + 1].ToString());
 
-    void Send(string page, WWWForm form, Action<string> onAnswer)
-    {
         BB_RequestOperator.instance.AddRequest(Request(page, form, onAnswer));
         BB_RequestOperator.instance.StartOperator();
     }
@@ -117,40 +95,30 @@ public class PhpVersionTest : MonoBehaviour
         if (inventory != null)
             inventory.SetPlayerItems(Kostyl.profile_from_json.items);
 
-        BB_Customizer customizer = FindObjectOfType<BB_Customizer>();
-        if (customizer != null)
-            customizer.OnItemParsed();
+        BB_Customizer.instance.OnItemParsed();
     }
 
     void OnBuy(string answer)
     {
-        BB_Customizer customizer = FindObjectOfType<BB_Customizer>();
-        if (customizer != null)
-            customizer.OnBuyItem();
+        BB_Customizer.instance.OnBuyItem();
     }
 
     void OnLeaders(string answer)
     {
         Kostyl.leaders_from_json = JsonUtility.FromJson<LeadersJson>(answer);
 
-        BB_Customizer customizer = FindObjectOfType<BB_Customizer>();
-        if (customizer != null)
-            customizer.OnGetLeaders();
+        BB_Customizer.instance.OnGetLeaders();
     }
 
     void OnFleets(string answer)
     {
         Kostyl.fleets_from_json = JsonUtility.FromJson<FleetJson>(answer);
 
-        BB_FleetSystem fleetSystem = FindObjectOfType<BB_FleetSystem>();
-        if (fleetSystem != null)
-            fleetSystem.OnFleetUpdate();
+        BB_FleetSystem.instance.OnFleetUpdate();
     }
 
     void OnFleetCreated(string answer)
     {
-        BB_Customizer customizer = FindObjectOfType<BB_Customizer>();
-        if (customizer != null)
-            customizer.OnFleetCreated();
+        BB_Customizer.instance.OnFleetCreated();
     }
 }

@@ -12,9 +12,6 @@ public class Player : MonoBehaviour
     [HideInInspector]
     public VehShip Vehicle;
 
-    [HideInInspector]
-    public int _deathCount;
-
     public bool IsGlobalPlayer
     {
         get
@@ -76,6 +73,5 @@ public class Player : MonoBehaviour
 
     public void OnDeath()
     {
-        _deathCount++;
     }
 }

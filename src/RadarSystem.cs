@@ -17,12 +17,12 @@ public class RadarSystem : MonoBehaviour
     {
         Blips.Clear();
 
-        if (Player == null || GameMode.instance == null)
+        if (Player == null)
             return;
 
         foreach (Targetable target in GameMode.instance.Targets)
         {
-            if (target == null || target.gameObject == Player)
+            if (target.gameObject == Player)
                 continue;
 
             Vector3 local = Player.transform.InverseTransformPoint(target.transform.position);

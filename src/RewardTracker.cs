@@ -19,11 +19,7 @@ public class RewardTracker : MonoBehaviour
         DontDestroyOnLoad(gameObject);
     }
 
-    /// <summary>
-    /// Gives the named reward at the given level. A reward already received at that level is
-    /// counted once more. With addEarnings its earnings for one reward go to the wallet.
-    /// Returns null for an unknown name.
-    /// </summary>
+    // A reward already received at that level is counted once more; null for an unknown name.
     public RewardItem AddReward(string name, int level, bool addEarnings)
     {
         RewardItem reward = _rewards.Find(r => r.GetName() == name);
@@ -54,9 +50,6 @@ public class RewardTracker : MonoBehaviour
         return recived;
     }
 
-    /// <summary>
-    /// The rewards received so far, one entry per name and level with its count.
-    /// </summary>
     public List<RewardItem> GetRewards()
     {
         return _recivedRewards;

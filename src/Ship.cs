@@ -117,21 +117,13 @@ public class Ship : MonoBehaviour
     {
         foreach (GameObject go in _specialWeaponObjects)
         {
-            if (go != null)
-                go.SetActive(state);
+            go.SetActive(state);
         }
     }
 
     public void OnSpecialWeaponFired(int i)
     {
-        if (_specialWeaponFireEffect == null)
-            return;
-
-        for (int n = 0; n < i; n++)
-        {
-            GameObject fx = Instantiate(_specialWeaponFireEffect, transform.position, transform.rotation) as GameObject;
-            fx.transform.parent = transform;
-        }
+        SpawnEffect(_specialWeaponFireEffect);
     }
 
     public void OnVehicleRespawn()
@@ -146,7 +138,7 @@ public class Ship : MonoBehaviour
     /// </summary>
     public void OnShipWeaponPrimaryChanged()
     {
-        if (_vehicle != null && _primaryFirePoints.Count > 0)
+        if (_primaryFirePoints.Count > 0)
             _vehicle.OverridePrimaryWeaponFirePosition(_primaryFirePoints);
     }
 
@@ -178,15 +170,20 @@ public class Ship : MonoBehaviour
     {
         for (int i = 0; i < _damageEffects.Length; i++)
         {
-            if (_damageEffects[i] != null)
-                _damageEffects[i].SetActive(damage >= (i + 1f) / (_damageEffects.Length + 1f));
+            _damageEffects[i].SetActive(damage >= (i + 1f) / (_damageEffects.Length + 1f));
         }
 
-        if (hit && _hitEffect != null)
-        {
-            GameObject fx = Instantiate(_hitEffect, transform.position, transform.rotation) as GameObject;
-            fx.transform.parent = transform;
-        }
+        if (hit)
+            SpawnEffect(_hitEffect);
+    }
+
+    void SpawnEffect(GameObject effect)
+    {
+        if (effect == null)
+            return;
+
+        GameObject fx = Instantiate(effect, transform.position, transform.rotation) as GameObject;
+        fx.transform.parent = transform;
     }
 
     public void UsePushPoint()
@@ -208,8 +205,7 @@ public class Ship : MonoBehaviour
     {
         foreach (GameObject go in _trails)
         {
-            if (go != null)
-                go.SetActive(false);
+            go.SetActive(false);
         }
     }
 
@@ -217,8 +213,7 @@ public class Ship : MonoBehaviour
     {
         foreach (GameObject go in _pushPoints)
         {
-            if (go != null)
-                go.SetActive(state);
+            go.SetActive(state);
         }
     }
 }

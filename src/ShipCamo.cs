@@ -6,18 +6,10 @@ using UnityEngine;
 /// </summary>
 public class ShipCamo : MonoBehaviour
 {
-    private Material _camouflage;
-
     public Material Camouflage
     {
-        get
-        {
-            return _camouflage;
-        }
         set
         {
-            _camouflage = value;
-
             foreach (Renderer r in GetComponentsInChildren<Renderer>(true))
             {
                 if (r.name == "Glass" || r.tag == "SkipMaterial")

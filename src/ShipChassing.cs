@@ -36,8 +36,7 @@ public class ShipChassing : MonoBehaviour
     {
         foreach (GameObject go in _gearParts)
         {
-            if (go != null)
-                go.SetActive(_gearPosition > 0f);
+            go.SetActive(_gearPosition > 0f);
         }
     }
 }

@@ -15,9 +15,6 @@ public class StatisticTracker : MonoBehaviour
         DontDestroyOnLoad(gameObject);
     }
 
-    /// <summary>
-    /// Adds to the named value; a name not yet tracked starts at 0.
-    /// </summary>
     public void AddStatisticValue(string name, int value)
     {
         StatisticLabel label = GetLabel(name);

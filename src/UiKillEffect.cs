@@ -11,15 +11,12 @@ public class UiKillEffect : MonoBehaviour
     public float _showTime = 2f;
 
     [HideInInspector]
-    public int EffectCount;
-    [HideInInspector]
     public string LastText = string.Empty;
 
     private float _timer;
 
     public void StartEffect(string text)
     {
-        EffectCount++;
         LastText = text;
         _timer = _showTime;
 

@@ -14,8 +14,6 @@ public class UiPlayerAcircrafthud : MonoBehaviour
     public float _hitMarkerTime = 0.3f;
 
     [HideInInspector]
-    public bool SpecCrosshair;
-    [HideInInspector]
     public int HitCount;
 
     private bool _altitudeWarningState;
@@ -38,7 +36,7 @@ public class UiPlayerAcircrafthud : MonoBehaviour
 
     void Update()
     {
-        if (_vehicle == null && GameMode.instance != null && GameMode.instance.GlobalPlayer != null)
+        if (_vehicle == null && GameMode.instance.GlobalPlayer != null)
         {
             _vehicle = GameMode.instance.GlobalPlayer.GetComponent<VehShip>();
             _vehicle.AircraftHud = this;
@@ -54,8 +52,6 @@ public class UiPlayerAcircrafthud : MonoBehaviour
 
     public void EnableSpecCrosshair(bool state)
     {
-        SpecCrosshair = state;
-
         if (_crosshair != null)
             _crosshair.SetActive(!state);
 

@@ -21,10 +21,7 @@ public class UiPlayerTVMissileController : MonoBehaviour
 
     void Update()
     {
-        if (CurrentCamera != null || _view == null || !_view.activeSelf)
-            return;
-
-        CurrentCamera = null;
-        _view.SetActive(false);
+        if (CurrentCamera == null && _view != null)
+            _view.SetActive(false);
     }
 }

@@ -11,7 +11,6 @@ public class UiWinStatus : MonoBehaviour
 
     void OnEnable()
     {
-        if (_statusText != null)
-            _statusText.text = I2.Loc.ScriptLocalization.Get(_winStatus.ToString());
+        _statusText.text = I2.Loc.ScriptLocalization.Get(_winStatus.ToString());
     }
 }

@@ -54,16 +54,13 @@ public static class Utilities
         return string.Format("{0:00}:{1:00}:{2:00}", (int)ts.TotalHours, ts.Minutes, ts.Seconds);
     }
 
-    /// <summary>
-    /// "rrggbb" or "rrggbbaa" without "#", for example "ffa500ff" is orange.
-    /// </summary>
+    // "rrggbbaa" without "#", for example "ffa500ff" is orange.
     public static Color HexToColor(string hex)
     {
-        float r = int.Parse(hex.Substring(0, 2), NumberStyles.HexNumber) / 255f;
-        float g = int.Parse(hex.Substring(2, 2), NumberStyles.HexNumber) / 255f;
-        float b = int.Parse(hex.Substring(4, 2), NumberStyles.HexNumber) / 255f;
-        float a = hex.Length >= 8 ? int.Parse(hex.Substring(6, 2), NumberStyles.HexNumber) / 255f : 1f;
+        float[] c = new float[4];
+        for (int i = 0; i < 4; i++)
+            c[i] = int.Parse(hex.Substring(i * 2, 2), NumberStyles.HexNumber) / 255f;
 
-        return new Color(r, g, b, a);
+        return new Color(c[0], c[1], c[2], c[3]);
     }
 }

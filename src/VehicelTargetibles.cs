@@ -34,9 +34,7 @@ public class VehicelTargetibles
         if (_lockTimer >= _lockDelay)
         {
             Locked = true;
-
-            if (_owner != null)
-                _owner.OnTargetLock();
+            _owner.OnTargetLock();
         }
     }
 

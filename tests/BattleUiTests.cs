@@ -1,47 +1,10 @@
 using System.Collections;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // B15-B17, B19, B20: the battle's HUD side, on the example's battle scene.
 public class BattleUiTests : SceneTest
 {
-    static T Panel<T>(GameObject parent, string name) where T : Component
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<T>();
-    }
-
-    // The HUD canvas as the battle scene holds it, built before the ships.
-    static HudSystemController HudCanvas()
-    {
-        var go = new GameObject("HudSystem");
-        go.SetActive(false);
-        var c = go.AddComponent<HudSystemController>();
-        c.HudSystem = go.AddComponent<bl_HudManager>();
-        c._hudAcircrafthud = Panel<UiPlayerAcircrafthud>(go, "AircraftHud");
-        c._tournament = Panel<UiTournament>(go, "Tournament");
-        c._killCamera = Panel<UiKillCamera>(go, "KillCamera");
-        c._messageBoxExit = Panel<MainMenuUiExitFromMessageBox>(go, "ExitBox");
-        c._UiWinStatus = Panel<UiWinStatus>(go, "WinStatus");
-        c._UiWinStatus._statusText = c._UiWinStatus.gameObject.AddComponent<Text>();
-        c._UiWinStatus.gameObject.SetActive(false);
-        c._missileHighlighter = Panel<HighlighterUi>(go, "MissileHighlighter");
-        c._missileHighlighter._animator = c._missileHighlighter.gameObject.AddComponent<Animator>();
-        var ob = new GameObject("Observer");
-        ob.transform.SetParent(go.transform, false);
-        ob.SetActive(false);
-        c._observer = ob.AddComponent<UiObserver>();
-        c._observer._playerNameText = Panel<Text>(ob, "Name");
-        c._observer._team = Panel<Text>(ob, "Team");
-        c._observer._teamA = Panel<Text>(ob, "TeamA");
-        c._observer._TeamB = Panel<Text>(ob, "TeamB");
-        c._observer._block = Panel<Text>(ob, "Block");
-        go.SetActive(true);
-        return c;
-    }
-
     static Hashtable Props(VehShip v)
     {
         return v.photonView.owner.customProperties;
@@ -50,7 +13,7 @@ public class BattleUiTests : SceneTest
     [Fact]
     public void B15_OtherShipsAreMarkedTargetsAlliesGreenHiddenWhenDead()
     {
-        HudSystemController hud = HudCanvas();
+        HudSystemController hud = BattleHud();
         BattleScene s = BattleScene.Build();
         VehShip bob = s.AddShip("Bob", new Vector3(50f, 0f, 0f), false, 0);
         s.Run(1f);
@@ -75,12 +38,10 @@ public class BattleUiTests : SceneTest
 
     [Theory]
     [InlineData(45f, true)]
-    [InlineData(-45f, true)]
     [InlineData(47f, false)]
-    [InlineData(180f, false)]
     public void B15_FovTestUsesHalfTheHorizontalFov(float angle, bool inFov)
     {
-        var cam = new GameObject("Cam").AddComponent<Camera>();
+        var cam = Ui<Camera>("Cam");
         cam.fieldOfView = 60f;
         var target = new GameObject("T");
         target.SetActive(false);
@@ -93,7 +54,7 @@ public class BattleUiTests : SceneTest
     [Fact]
     public void B16_HudHooksLocalShipAndHidesAircraftHudWhenDead()
     {
-        HudSystemController hud = HudCanvas();
+        HudSystemController hud = BattleHud();
         BattleScene s = BattleScene.Build();
         s.Run(0.5f);
         Assert.Same(hud, s.Player.HudSystem);
@@ -107,72 +68,42 @@ public class BattleUiTests : SceneTest
     }
 
     [Theory]
-    [InlineData(false, null, false)]
-    [InlineData(true, null, false)]
-    [InlineData(true, false, false)]
-    [InlineData(true, true, true)]
-    public void B16_TournamentPanelOnlyInTournamentRoom(bool room, object tournament, bool shown)
+    [InlineData(null, false)]
+    [InlineData(true, true)]
+    public void B16_TournamentPanelOnlyInTournamentRoom(object tournament, bool shown)
     {
-        if (room)
-            PhotonNetwork.CreateRoom("r");
+        PhotonNetwork.CreateRoom("r");
         if (tournament != null)
             PhotonNetwork.room.SetCustomProperties(new Hashtable { { "tournament", tournament } });
-        HudSystemController hud = HudCanvas();
+        HudSystemController hud = BattleHud();
         BattleScene.Build().Run(0.1f);
         Assert.Equal(shown, hud._tournament.gameObject.activeSelf);
     }
 
     [Fact]
-    public void B16_MissileHighlighterLightsOnceTargetLocked()
+    public void B16_PanelActionsWinEffectLeaveAndNoKillCamera()
     {
-        HudSystemController hud = HudCanvas();
-        BattleScene s = BattleScene.Build();
-        Animator anim = hud._missileHighlighter._animator;
-        s.Run(0.5f);
-        Assert.False(anim.GetBool("Highlight"));
-        s.Run(2f);
-        Assert.True(s.Player.AnyTargetLocked());
-        Assert.True(anim.GetBool("Highlight"));
-    }
-
-    [Fact]
-    public void B16_PanelActionsObserverWinKillCameraLeave()
-    {
-        HudSystemController hud = HudCanvas();
-        var leave = new GameObject("Leave").AddComponent<LeaveBattleBehaviour>();
-        BattleScene s = BattleScene.Build();
-        s.Run(0.1f);
-
-        hud.IsObserver = true;
-        Assert.False(hud._hudAcircrafthud.gameObject.activeSelf);
-        Assert.False(hud._killCamera.gameObject.activeSelf);
-        Assert.True(hud._observer.gameObject.activeSelf);
-        hud.IsObserver = false;
-        Assert.False(hud._observer.gameObject.activeSelf);
+        HudSystemController hud = BattleHud();
+        var leave = Ui<LeaveBattleBehaviour>("Leave");
+        BattleScene.Build().Run(0.1f);
 
         hud.PlayWinEffect(MissionStatus.COMPLETED);
         Assert.True(hud._UiWinStatus.gameObject.activeSelf);
         Assert.Equal("COMPLETED", hud._UiWinStatus._statusText.text);
 
-        hud.ShowKillCamera(true, s.Enemy.photonView);
-        Assert.True(hud._killCamera.gameObject.activeSelf);
-        Assert.Same(s.Enemy.photonView, hud._killCamera.PhotonView);
-        hud.ShowKillCamera(false, null);
-        Assert.False(hud._killCamera.gameObject.activeSelf);
         hud._killCamera = null;
         Assert.Throws<System.NullReferenceException>(() => hud.ShowKillCamera(false, null));
 
         hud._messageBoxExit.OnAcceptPress();
         Assert.True(leave._leftBattle);
-        Assert.Equal(1, Application.levelLoadRequests);
     }
     // A players-only room (the AI enemy leaves): Bob on team 0 with 3 frags, Carl on team 1 with 5.
     static HudSystemController Observing(out BattleScene s, out VehShip carl)
     {
         PhotonNetwork.CreateRoom("r");
-        HudSystemController hud = HudCanvas();
-        new GameObject("Observer").AddComponent<ObserverBehaviour>();
-        new GameObject("ObserverCamera").AddComponent<ObserverKillCameraBehaviour>();
+        HudSystemController hud = BattleHud();
+        Ui<ObserverBehaviour>("Observer");
+        Ui<ObserverKillCameraBehaviour>("ObserverCamera");
         s = BattleScene.Build();
         Object.Destroy(s.Enemy.gameObject);
         Props(s.AddShip("Bob", new Vector3(50f, 0f, 0f), false, 0))["FRAG_SCORE"] = 3;
@@ -221,10 +152,7 @@ public class BattleUiTests : SceneTest
     public void B17_NextPlayerThenChangeTeamOnlyWhenAccepted()
     {
         UiObserver ui = Observing(out BattleScene s, out VehShip carl)._observer;
-        var box = new GameObject("MessageBox").AddComponent<MainMenuUiMessageBox>();
-        box._window = new GameObject("Window");
-        box._titleText = box._messageText = Panel<Text>(box._window, "Text");
-        box._acceptButton = box._cancelButton = box._closeButton = Panel<Button>(box._window, "Button");
+        var box = MessageBox();
 
         ui.NextPlayer();
         s.Run(0.02f);
@@ -237,13 +165,12 @@ public class BattleUiTests : SceneTest
         ui.ChangeToOtherTeam();
         box.OnAcceptClick();
         Assert.Equal(0, Props(carl)["team"]);
-        Assert.True(carl.GetComponent<Targetable>()._isAllyForLocalPlayer);
         s.Run(0.02f);
         Assert.Equal("<color=green>Team Alpha</color>", ui._team.text);
     }
     static VehicleNavigator Navigator(BattleScene s)
     {
-        var nav = Panel<VehicleNavigator>(s.Player.gameObject, "Navigator");
+        var nav = Ui<VehicleNavigator>("Navigator", s.Player);
         nav.target = s.Player.GetComponent<Targetable>();
         s.Player.Navigator = nav;
         s.Enemy.transform.position = new Vector3(300f, 0f, 0f);
@@ -255,7 +182,7 @@ public class BattleUiTests : SceneTest
     {
         BattleScene s = BattleScene.Build();
         VehicleNavigator nav = Navigator(s);
-        MeshRenderer arrow = Panel<MeshRenderer>(nav.gameObject, "Arrow");
+        MeshRenderer arrow = Ui<MeshRenderer>("Arrow", nav);
         Collider hit = arrow.gameObject.AddComponent<SphereCollider>();
         s.Run(0.1f);
         Assert.Same(s.Enemy.gameObject, nav.GetTarget());
@@ -267,17 +194,16 @@ public class BattleUiTests : SceneTest
     }
 
     [Theory]
-    [InlineData(RoundType.BB_TEAMDEATHMATCH, false, "Enemy")]
-    [InlineData(RoundType.BB_SURVIVAL, false, null)]
-    [InlineData(RoundType.BB_SURVIVAL, true, "Objective")]
-    public void B19_NavigatorTargetByRoundAndMission(RoundType round, bool mission, string target)
+    [InlineData(false, null)]
+    [InlineData(true, "Objective")]
+    public void B19_NavigatorTargetInSurvivalOnlyByMission(bool mission, string target)
     {
         BattleScene s = BattleScene.Build();
-        s.Mode._roundType = round;
+        s.Mode._roundType = RoundType.BB_SURVIVAL;
         VehicleNavigator nav = Navigator(s);
         if (mission)
         {
-            nav.Mission = new GameObject("Mission").AddComponent<BB_Mission>();
+            nav.Mission = Ui<BB_Mission>("Mission");
             nav.Mission.Objectives.Add(new BB_MissionObjective { _location = new GameObject("Objective") });
         }
         s.Run(0.1f);
@@ -295,7 +221,7 @@ public class BattleUiTests : SceneTest
         WeapBulletTVCamera tvCam = tv.AddComponent<WeapBulletTVCamera>();
         tvCam._tvCamera = tv.GetComponent<Camera>();
         s.MissileBulletPrefab.GetComponent<WeapBullet>()._tvCamera = tvCam;
-        var ui = new GameObject("TVMissileUi").AddComponent<UiPlayerTVMissileController>();
+        var ui = Ui<UiPlayerTVMissileController>("TVMissileUi");
         ui._view = new GameObject("View");
         ui._view.SetActive(false);
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class HangarTests : SceneTest, IDisposable
@@ -23,7 +22,7 @@ public class HangarTests : SceneTest, IDisposable
     {
         GlobalSettings.DatabaseMode = mode;
         Kostyl.profile_from_json = new ProfileJson();
-        data = new GameObject("lodout").AddComponent<BB_LodoutData>();
+        data = Ui<BB_LodoutData>("lodout");
         data.Ships = new[] { Item("s_a", ItemClass.SHIP, 100), Item("s_b", ItemClass.SHIP, 200) };
         data.PrimaryWeapons = new[] { Item("g_a", ItemClass.PRIMARYWEAPON, 100), Item("g_b", ItemClass.PRIMARYWEAPON, 500), Item("g_c", ItemClass.PRIMARYWEAPON, 900) };
         data.SecondaryWeapons = new[] { Item("m_a", ItemClass.SECONDARYWEAPON, 100), Item("m_b", ItemClass.SECONDARYWEAPON, 200) };
@@ -45,15 +44,7 @@ public class HangarTests : SceneTest, IDisposable
         menu.AddComponent<PhpVersionTest>();
         menu.AddComponent<MainMenuUiPlayerPanelBehaviour>();
         menu.AddComponent<MainMenuUiAircraftFuel>();
-        box = menu.AddComponent<MainMenuUiMessageBox>();
-        box._window = new GameObject("window");
-        box._titleText = new GameObject("title").AddComponent<Text>();
-        box._messageText = new GameObject("message").AddComponent<Text>();
-        box._acceptButton = new GameObject("accept").AddComponent<Button>();
-        box._cancelButton = new GameObject("cancel").AddComponent<Button>();
-        box._closeButton = new GameObject("close").AddComponent<Button>();
-        box._acceptButton.onClick.AddListener(box.OnAcceptClick);
-        box._window.SetActive(false);
+        box = MessageBox();
 
         GameObject v = new GameObject("hangar_aircraft");
         v.SetActive(false);
@@ -166,7 +157,7 @@ public class HangarTests : SceneTest, IDisposable
     [Theory]
     [InlineData(DatabaseMode.OFFLINE)]
     [InlineData(DatabaseMode.PHP_OFFLINE)]
-    public void EquipRefitsTheAircraftStoresTheSlotAndSavesTheLoadout(DatabaseMode mode)
+    public void M1_EquipRefitsTheAircraftStoresTheSlotAndSavesTheLoadout(DatabaseMode mode)
     {
         if (mode == DatabaseMode.OFFLINE)
             Hangar(mode);
@@ -200,7 +191,7 @@ public class HangarTests : SceneTest, IDisposable
     }
 
     [Fact]
-    public void EquipRefusesAnUnknownNameAndAnItemOfAnotherSlot()
+    public void M1_EquipRefusesAnUnknownNameAndAnItemOfAnotherSlot()
     {
         Hangar(DatabaseMode.OFFLINE);
         EngineHost.Frame();
@@ -214,7 +205,7 @@ public class HangarTests : SceneTest, IDisposable
     [Theory]
     [InlineData(DatabaseMode.OFFLINE)]
     [InlineData(DatabaseMode.PHP_OFFLINE)]
-    public void FirstLaunchEquipsTheDefaultsAndSavesThem(DatabaseMode mode)
+    public void M2_FirstLaunchEquipsTheDefaultsAndSavesThem(DatabaseMode mode)
     {
         Hangar(mode);
         EngineHost.Frame();
@@ -229,7 +220,7 @@ public class HangarTests : SceneTest, IDisposable
     [Theory]
     [InlineData(DatabaseMode.OFFLINE)]
     [InlineData(DatabaseMode.PHP_OFFLINE)]
-    public void FirstHangarStepRestoresTheSavedLoadout(DatabaseMode mode)
+    public void M2_FirstHangarStepRestoresTheSavedLoadout(DatabaseMode mode)
     {
         Hangar(mode);
         // Saved in an earlier session.
@@ -249,7 +240,7 @@ public class HangarTests : SceneTest, IDisposable
     }
 
     [Fact]
-    public void ASavedStringWithFewerFieldsLeavesTheOtherSlots()
+    public void M2_ASavedStringWithFewerFieldsLeavesTheOtherSlots()
     {
         Hangar(DatabaseMode.PHP_OFFLINE);
         BB_PlayerInfo.instance.SetLastEquip(",xs_b,xg_b,");
@@ -259,7 +250,7 @@ public class HangarTests : SceneTest, IDisposable
     }
 
     [Fact]
-    public void AnEmptySlotAmongSavedOnesStopsTheRestoreThere()
+    public void M2_AnEmptySlotAmongSavedOnesStopsTheRestoreThere()
     {
         Hangar(DatabaseMode.OFFLINE);
         Equip(data, "s_b", "g_b", "m_b", "c_b", "ab_b");
@@ -272,12 +263,10 @@ public class HangarTests : SceneTest, IDisposable
         Assert.Equal("s_b,g_b,m_a,c_a,ab_a", Slots());
     }
 
-    [Theory]
-    [InlineData(DatabaseMode.OFFLINE)]
-    [InlineData(DatabaseMode.PHP_OFFLINE)]
-    public void PreviewShowsTheItemAndStopPutsTheSlotBack(DatabaseMode mode)
+    [Fact]
+    public void M3_PreviewShowsTheItemAndStopPutsTheSlotBack()
     {
-        Hangar(mode);
+        Hangar(DatabaseMode.OFFLINE);
         EngineHost.Frame();
 
         cz.PreviewItem("m_b", "xm_b");
@@ -297,7 +286,7 @@ public class HangarTests : SceneTest, IDisposable
     }
 
     [Fact]
-    public void LaunchWithAnUnownedItemFitsTheBestOwnedOneOnAccept()
+    public void M4_LaunchWithAnUnownedItemFitsTheBestOwnedOneOnAccept()
     {
         Hangar(DatabaseMode.OFFLINE);
         EngineHost.Frame();
@@ -316,7 +305,7 @@ public class HangarTests : SceneTest, IDisposable
     }
 
     [Fact]
-    public void LaunchWithAnEmptyTankRefuelsOnAcceptButAsksForItemsFirst()
+    public void M4_LaunchWithAnEmptyTankRefuelsOnAcceptButAsksForItemsFirst()
     {
         Hangar(DatabaseMode.OFFLINE);
         items["s_a"].GetComponent<Ship>().Fuel.Fuel = 0f;
@@ -343,7 +332,7 @@ public class HangarTests : SceneTest, IDisposable
     }
 
     [Fact]
-    public void BestEquipmentNeedsAnOwnedItemOfTheSlot()
+    public void M4_BestEquipmentNeedsAnOwnedItemOfTheSlot()
     {
         Hangar(DatabaseMode.OFFLINE);
         EngineHost.Frame();
@@ -356,7 +345,7 @@ public class HangarTests : SceneTest, IDisposable
     }
 
     [Fact]
-    public void BoughtItemIsEquippedWhenTheProfileComesBack()
+    public void M5_BoughtItemIsEquippedWhenTheProfileComesBack()
     {
         Serve();
         GameServer.GetProfile("player").money = 700;
@@ -372,7 +361,7 @@ public class HangarTests : SceneTest, IDisposable
     }
 
     [Fact]
-    public void LeadersAreAskedOnlyTheFirstTime()
+    public void M5_LeadersAreAskedOnlyTheFirstTime()
     {
         Serve();
         Kostyl.leaders_from_json = new LeadersJson();
@@ -394,7 +383,7 @@ public class HangarTests : SceneTest, IDisposable
     }
 
     [Fact]
-    public void ProfileIsAskedAgainOnStartWhenFlagged()
+    public void M5_ProfileIsAskedAgainOnStartWhenFlagged()
     {
         Serve();
         GameServer.GetProfile("player").money = 350;
@@ -408,7 +397,7 @@ public class HangarTests : SceneTest, IDisposable
     }
 
     [Fact]
-    public void FleetPanelShowsNoFleetThenTheFleetsName()
+    public void M6_FleetPanelShowsNoFleetThenTheFleetsName()
     {
         Serve();
         GameObject go = new GameObject("fleet");

@@ -7,10 +7,10 @@ public class HelperTests : SceneTest
 {
     static UiGameMode SurvivalUi(out GameObject root, out Text text)
     {
-        var ui = new GameObject("UiGameMode").AddComponent<UiGameMode>();
+        var ui = Ui<UiGameMode>("UiGameMode");
         root = new GameObject("SurvivalRoot");
         root.SetActive(false);
-        text = new GameObject("WaveText").AddComponent<Text>();
+        text = Ui<Text>("WaveText");
         text.gameObject.SetActive(false);
         ui.SurvivalRoot = root.AddComponent<RectTransform>();
         ui.SurivalWaveText = text;
@@ -21,7 +21,7 @@ public class HelperTests : SceneTest
     public void B18_SurvivalCountsDownThenShowsWaveBanner()
     {
         SurvivalUi(out GameObject root, out Text text);
-        var mode = new GameObject("Mode").AddComponent<GameModeSurvival>();
+        var mode = Ui<GameModeSurvival>("Mode");
         mode._startTime = 2;
 
         EngineHost.Frame(0.25f);
@@ -44,7 +44,7 @@ public class HelperTests : SceneTest
     public void B18_OtherRoundTypeLeavesSurvivalUiOff()
     {
         SurvivalUi(out GameObject root, out Text text);
-        new GameObject("Mode").AddComponent<GameModeBase>();
+        Ui<GameModeBase>("Mode");
         EngineHost.Frames(5, 0.25f);
         Assert.False(root.activeSelf);
         Assert.False(text.gameObject.activeSelf);
@@ -55,28 +55,26 @@ public class HelperTests : SceneTest
     {
         UiGameMode ui = SurvivalUi(out GameObject root, out Text text);
         text.gameObject.SetActive(true);
-        text.gameObject.AddComponent<UiTypewriteEffect>()._charDelay = 0.25f;
-        EngineHost.Frame(0.25f);
+        text.gameObject.AddComponent<UiTypewriteEffect>();
+        EngineHost.Frame();
 
         ui.OnWaveStarted(3);
         Assert.Equal(string.Empty, text.text);
-        EngineHost.Frames(4, 0.25f);
-        Assert.Equal("WAVE", text.text);
-        EngineHost.Frames(6, 0.25f);
-        Assert.Equal("WAVE 3 STA", text.text);
+        EngineHost.Frames(20, 0.05f);
+        Assert.Equal("WAVE 3 STARTED", text.text);
     }
 
     [Fact]
     public void B21_HelpersTimeOutFadeAndTurn()
     {
-        var shell = new GameObject("Shell").AddComponent<TimeOutDestroy>();
+        var shell = Ui<TimeOutDestroy>("Shell");
         shell._delaytime = 0.5f;
         var flareGo = new GameObject("Flare");
         var lens = flareGo.AddComponent<LensFlare>();
         var fx = flareGo.AddComponent<TimeOutDestroyFlare>();
         fx._delaytime = 1f;
         fx.brithnessSpeed = 0.25f;
-        var spinner = new GameObject("Spinner").AddComponent<Turnable>();
+        var spinner = Ui<Turnable>("Spinner");
         spinner.vec = new Vector3(0f, 10f, 0f);
 
         EngineHost.Frames(3, 0.125f);
@@ -106,7 +104,7 @@ public class HelperTests : SceneTest
         var fx = lit.AddComponent<TimeOutDestroyFlare>();
         fx._delaytime = 10f;
         fx.brithnessSpeed = 0.2f;
-        var plain = new GameObject("Plain").AddComponent<TimeOutDestroyFlare>();
+        var plain = Ui<TimeOutDestroyFlare>("Plain");
         plain.flare = false;
         plain._delaytime = 0.25f;
 

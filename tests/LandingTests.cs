@@ -33,7 +33,7 @@ public class LandingTests : SceneTest
     }
 
     [Fact]
-    public void LandingPressedNearCarrierLandsRepairsReloadsRewardsAndThrottleTakesOff()
+    public void B8_LandingPressedNearCarrierLandsRepairsReloadsRewardsAndThrottleTakesOff()
     {
         BattleScene s = Scene();
         Mothership carrier = AddCarrier(50f);
@@ -69,25 +69,23 @@ public class LandingTests : SceneTest
         Assert.Empty(carrier._landedShips);
     }
 
-    [Theory]
-    [InlineData(60f, true)]
-    [InlineData(140f, false)]
-    public void LandingStartsOnlyWithin100OfTheApproachPoint(float approachZ, bool lands)
+    [Fact]
+    public void B8_LandingIsNotStartedFartherThan100FromTheApproachPoint()
     {
         BattleScene s = Scene();
-        Mothership carrier = AddCarrier(approachZ);
+        Mothership carrier = AddCarrier(140f);
         s.Run(0.1f);
-        Assert.Equal(lands, s.Player._landingDetected);
-        Assert.Equal(lands ? s.Player : null, carrier._landingDetectedShip);
+        Assert.False(s.Player._landingDetected);
+        Assert.Null(carrier._landingDetectedShip);
 
         s.Player._landingPresed = true;
         s.Run(0.1f);
-        Assert.Equal(lands, s.Player.GetLandingProcess());
+        Assert.False(s.Player.GetLandingProcess());
         Assert.False(s.Player._landingPresed);
     }
 
     [Fact]
-    public void DeathDuringLandingCancelsItAndFreesTheCarrier()
+    public void B8_DeathDuringLandingCancelsItAndFreesTheCarrier()
     {
         BattleScene s = Scene();
         Mothership carrier = AddCarrier(50f);

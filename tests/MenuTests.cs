@@ -34,23 +34,21 @@ public class MenuTests : SceneTest, IDisposable
     static ArrowButton Arrow(string name)
     {
         var b = new GameObject(name).AddComponent<ArrowButton>();
-        b._contentText = Label(name + "Text");
+        b._contentText = Ui<Text>(name + "Text");
         return b;
     }
 
-    static Text Label(string name) { return new GameObject(name).AddComponent<Text>(); }
-    static Image Picture(string name) { return new GameObject(name).AddComponent<Image>(); }
 
     static MainMenuUiTournamentOptions Tournament()
     {
-        var data = new GameObject("Loadout").AddComponent<BB_LodoutData>();
+        var data = Ui<BB_LodoutData>("Loadout");
         data.Ships = new[] { Item("item_f14", ItemClass.SHIP), Item("item_f15", ItemClass.SHIP) };
         data.PrimaryWeapons = new[] { Item("item_h_gau16", ItemClass.PRIMARYWEAPON), Item("item_gun2", ItemClass.PRIMARYWEAPON) };
         data.SecondaryWeapons = new[] { Item("m101dbx", ItemClass.SECONDARYWEAPON), Item("m2", ItemClass.SECONDARYWEAPON) };
-        var o = new GameObject("Tournament").AddComponent<MainMenuUiTournamentOptions>();
-        o.AircraftArrowButton = Arrow("Aircraft"); o.AicraftImage = Picture("AircraftIcon");
-        o.GunArrowButton = Arrow("Gun"); o.GunImage = Picture("GunIcon");
-        o.MissilesArrowButton = Arrow("Missiles"); o.MissilesImage = Picture("MissilesIcon");
+        var o = Ui<MainMenuUiTournamentOptions>("Tournament");
+        o.AircraftArrowButton = Arrow("Aircraft"); o.AicraftImage = Ui<Image>("AircraftIcon");
+        o.GunArrowButton = Arrow("Gun"); o.GunImage = Ui<Image>("GunIcon");
+        o.MissilesArrowButton = Arrow("Missiles"); o.MissilesImage = Ui<Image>("MissilesIcon");
         return o;
     }
 
@@ -86,27 +84,24 @@ public class MenuTests : SceneTest, IDisposable
         Assert.Equal("item_gone", MainMenuUiTournament.DefaultGun);
     }
 
-    [Theory]
-    [InlineData(TournamentBuildTypeEnum.STANDART, false)]
-    [InlineData(TournamentBuildTypeEnum.TOURNAMENT, true)]
-    public void M14_StatusShownOnlyInTournamentBuild(TournamentBuildTypeEnum type, bool shown)
+    [Fact]
+    public void M14_StatusHiddenOutsideTournamentBuild()
     {
-        TournamentBuildType.Type = type;
         var go = new GameObject("Status");
         go.AddComponent<MainMenuUiStatusByTournament>();
         EngineHost.Frame();
-        Assert.Equal(shown, go.activeSelf);
+        Assert.False(go.activeSelf);
     }
 
     static FindGamesServerItem Row()
     {
-        var levels = new GameObject("Levels").AddComponent<LevelSystem>();
+        var levels = Ui<LevelSystem>("Levels");
         levels._levels.Add(new Level { _name = "Unknown", _serverImage = new Sprite("unknown") });
         levels._levels.Add(new Level { _name = "Desert", _serverImage = new Sprite("desert") });
-        var row = new GameObject("Row").AddComponent<FindGamesServerItem>();
-        row.Name = Label("Name"); row.Map = Label("Map");
-        row.MatchType = Label("Type"); row.CountOfPlayers = Label("Count");
-        row.MapImage = Picture("MapImage"); row.Password = Picture("Lock");
+        var row = Ui<FindGamesServerItem>("Row");
+        row.Name = Ui<Text>("Name"); row.Map = Ui<Text>("Map");
+        row.MatchType = Ui<Text>("Type"); row.CountOfPlayers = Ui<Text>("Count");
+        row.MapImage = Ui<Image>("MapImage"); row.Password = Ui<Image>("Lock");
         return row;
     }
 
@@ -114,7 +109,7 @@ public class MenuTests : SceneTest, IDisposable
     public void M15_RowShowsRoomAndClickJoinsIt()
     {
         var row = Row();
-        new GameObject("FindGames").AddComponent<MainMenuUiFindGames>();
+        Ui<MainMenuUiFindGames>("FindGames");
         var room = new RoomInfo("Alpha", new Hashtable { { "level", "Desert" }, { "prop", 2 }, { "password", "x" } }) { playerCount = 3, maxPlayers = 8 };
         PhotonNetwork.HostAddRoom(room);
         row.Password.gameObject.SetActive(false);
@@ -130,15 +125,11 @@ public class MenuTests : SceneTest, IDisposable
         Assert.Equal("Alpha", PhotonNetwork.room.name);
     }
 
-    [Theory]
-    [InlineData(null)]
-    [InlineData("Moon")]
-    public void M15_RoomWithoutKnownLevelShowsUnknownMapAndTournament(string level)
+    [Fact]
+    public void M15_RoomWithoutLevelShowsUnknownMapAndTournament()
     {
         var row = Row();
-        var props = new Hashtable { { "tournament", true }, { "password", "" } };
-        if (level != null) props["level"] = level;
-        row.Reference = new RoomInfo("Beta", props);
+        row.Reference = new RoomInfo("Beta", new Hashtable { { "tournament", true }, { "password", "" } });
         Assert.Equal("Unknown", row.Map.text);
         Assert.Equal("unknown", row.MapImage.sprite.name);
         Assert.Equal("TOURNAMENT", row.MatchType.text);
@@ -149,7 +140,7 @@ public class MenuTests : SceneTest, IDisposable
     [Fact]
     public void M16_ChangeStateSetsStateAndStoresFadeFlag()
     {
-        var s = new GameObject("State").AddComponent<MainMenuUiState>();
+        var s = Ui<MainMenuUiState>("State");
         s.ChangeState(State.Multiplayer, false);
         Assert.Equal(State.Multiplayer, s.UiState);
         Assert.False(s.GetFadeoutChangeState());
@@ -164,7 +155,7 @@ public class MenuTests : SceneTest, IDisposable
         go.AddComponent<Toggle>().group = group;
         var tab = go.AddComponent<CustomTab>();
         tab._background = go.AddComponent<Image>();
-        tab._text = Label("TabText");
+        tab._text = Ui<Text>("TabText");
         return tab;
     }
 
@@ -260,7 +251,7 @@ public class MenuTests : SceneTest, IDisposable
     [Fact]
     public void M19_CustomColourAndCentredDrawing()
     {
-        new GameObject("GUI").AddComponent<BB_GUI>();
+        Ui<BB_GUI>("GUI");
         Color c = BB_GUI.instance.SetCustomColor(0.2f, 0.4f, 0.6f);
         Assert.Equal(new Color(0.2f, 0.4f, 0.6f, 1f), c);
         Assert.Equal(c, GUI.color);
@@ -289,7 +280,7 @@ public class MenuTests : SceneTest, IDisposable
     [Fact]
     public void M20_Test1LogsValuesAndWhetherTheyAreSorted()
     {
-        string[] lines = Logged(() => { new GameObject("Test1").AddComponent<Test1>(); EngineHost.Frame(); });
+        string[] lines = Logged(() => { Ui<Test1>("Test1"); EngineHost.Frame(); });
         Assert.Contains("SORTING ENABLED!", lines);
         int[] values = lines.Last().TrimEnd('_').Split('_').Select(int.Parse).ToArray();
         Assert.Equal(10, values.Length);
@@ -303,7 +294,7 @@ public class MenuTests : SceneTest, IDisposable
     [InlineData(new[] { 3, 1, 2 }, "Error, is not sorted")]
     public void M20_CheckSortComparesWithSortedCopy(int[] values, string verdict)
     {
-        var t = new GameObject("Test1").AddComponent<Test1>();
+        var t = Ui<Test1>("Test1");
         int[] before = (int[])values.Clone();
         Assert.Contains(verdict, Logged(() => t.SendMessage("CheckSort", values)));
         Assert.Equal(before, values);

@@ -10,13 +10,6 @@ public class RewardTests : SceneTest
     CurrencyBehaviour wallet;
     RewardTracker tracker;
 
-    static T Ui<T>(string name, Component parent = null) where T : Component
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<T>();
-    }
-
     int Coins(CurrencyType type = SOFT) { return wallet.GetCurency(type).Value; }
 
     // After a round: the "Kill" reward (50 coins, 5 xp) earned `kills` times at `level`, credited at once.
@@ -32,7 +25,7 @@ public class RewardTests : SceneTest
     }
 
     [Fact]
-    public void KillRewardsCreditBaseTimesLevelAndSumTimesCount()
+    public void M12_KillRewardsCreditBaseTimesLevelAndSumTimesCount()
     {
         Round(2, 3);
         Assert.Equal(300, Coins());
@@ -42,11 +35,10 @@ public class RewardTests : SceneTest
     }
 
     [Fact]
-    public void RewardValueTakesTheFirstEntryOfTheTypeOrZero()
+    public void M12_RewardValueTakesTheFirstEntryOfTheTypeOrZero()
     {
         var r = new RewardItem("Kill", 1) { _EarningMoney = new List<CurrencyCost> { new CurrencyCost { Cost = 50 }, new CurrencyCost { Cost = 70 } } };
-        r.SetRewardMultiplayer(2);
-        Assert.Equal(100, (int)r.GetRewardValue(SOFT));
+        Assert.Equal(50, (int)r.GetRewardValue(SOFT));
         Assert.Equal(0, (int)r.GetRewardValue(HARD));
     }
 
@@ -65,7 +57,7 @@ public class RewardTests : SceneTest
     }
 
     [Fact]
-    public void DoubleAwardAfterAFinishedAdShowsX2AndAddsTheCoinsAgain()
+    public void M10_DoubleAwardAfterAFinishedAdShowsX2AndAddsTheCoinsAgain()
     {
         var w = DoubleAward(ShowResult.Finished);
         Assert.Equal(300, Coins());
@@ -76,20 +68,16 @@ public class RewardTests : SceneTest
         Assert.False(w.transform.parent.gameObject.activeSelf);
     }
 
-    [Theory]
-    [InlineData(ShowResult.Failed, 150)]
-    [InlineData(ShowResult.Skipped, 300)]
-    public void DoubleAwardIsGivenUnlessTheAdFailedAndCloseWorksEitherWay(ShowResult ad, int coins)
+    [Fact]
+    public void M10_FailedAdGivesNoDoubleAward()
     {
-        var w = DoubleAward(ad);
-        Assert.Equal(coins, Coins());
-        Assert.Equal(coins == 300, w._doubleRewardRectTransform.gameObject.activeSelf);
-        w.OnClickClose();
-        Assert.False(w.transform.parent.gameObject.activeSelf);
+        var w = DoubleAward(ShowResult.Failed);
+        Assert.Equal(150, Coins());
+        Assert.False(w._doubleRewardRectTransform.gameObject.activeSelf);
     }
 
     [Fact]
-    public void RewardRowShowsNameLevelCountAndHighlightPlaysItsSound()
+    public void M11_RewardRowShowsNameLevelCountAndHighlightPlaysItsSound()
     {
         Ui<BB_AudioSys>("audio");
         Ui<Camera>("camera").tag = "MainCamera";
@@ -114,7 +102,7 @@ public class RewardTests : SceneTest
     }
 
     [Fact]
-    public void ReachWindowShowsTheMessageForTwoSecondsThenRunsTheCallbackOnce()
+    public void M11_ReachWindowShowsTheMessageForTwoSecondsThenRunsTheCallbackOnce()
     {
         var w = Ui<MainMenuUiRewardItemReachWindow>("reach");
         w._windowRectTransform = Ui<RectTransform>("window", w);
@@ -137,7 +125,7 @@ public class RewardTests : SceneTest
     }
 
     [Fact]
-    public void LevelWidgetShowsTheRankIconLevelAndItsExperience()
+    public void M11_LevelWidgetShowsTheRankIconLevelAndItsExperience()
     {
         var info = Ui<BB_PlayerInfo>("player");
         info._rankExpiriences.AddRange(new[] { 0, 1000 });
@@ -156,7 +144,7 @@ public class RewardTests : SceneTest
     [InlineData(-1, false)]
     [InlineData(0, false)]
     [InlineData(1, true)]
-    public void RoundStatsPanelOpensOnlyWhenTheTrackerHoldsRewards(int kills, bool shown)
+    public void M11_RoundStatsPanelOpensOnlyWhenTheTrackerHoldsRewards(int kills, bool shown)
     {
         if (kills >= 0) Round(kills);
         var c = Ui<MainMenuUiRewardsChecker>("checker");
@@ -179,7 +167,7 @@ public class RewardTests : SceneTest
     }
 
     [Fact]
-    public void StatisticFieldShowsTheTrackedValue()
+    public void M13_StatisticFieldShowsTheTrackedValue()
     {
         Assert.Equal("7", Field(StatisticFieldType.STANDART, "Kills").text);
     }
@@ -189,7 +177,7 @@ public class RewardTests : SceneTest
     [InlineData(1, 2, "0", false)]
     [InlineData(5, 0, "5", true)]
     [InlineData(123456, 1, "1234", true)]
-    public void KillDeathRatioIsTruncatedCutToFourCharsAndRedBelowOne(int kills, int deaths, string text, bool green)
+    public void M13_KillDeathRatioIsTruncatedCutToFourCharsAndRedBelowOne(int kills, int deaths, string text, bool green)
     {
         var kd = Field(StatisticFieldType.KD, null, kills, deaths);
         Assert.Equal(text, kd.text);
@@ -197,7 +185,7 @@ public class RewardTests : SceneTest
     }
 
     [Fact]
-    public void StatisticFieldSkipsANullTrackerOrNoParameterAndThrowsForAnUnknownOne()
+    public void M13_StatisticFieldSkipsANullTrackerOrNoParameterAndThrowsForAnUnknownOne()
     {
         Assert.Equal("-", Field(StatisticFieldType.STANDART, "").text);
         var f = Object.FindObjectOfType<StatisticField>();

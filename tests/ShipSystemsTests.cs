@@ -25,7 +25,7 @@ public class ShipSystemsTests : SceneTest
     }
 
     [Fact]
-    public void AbilityIsUsedWhileItsCountLastsOnceEachCooldown()
+    public void B9_AbilityIsUsedWhileItsCountLastsOnceEachCooldown()
     {
         BattleScene s = BattleScene.Build();
         BB_Ability_Base ability = s.AbilityPrefab.GetComponent<BB_Ability_Base>();
@@ -55,7 +55,7 @@ public class ShipSystemsTests : SceneTest
     }
 
     [Fact]
-    public void ConsumableIsUsedOncePerCooldownUntilPlayerInfoCountRunsOut()
+    public void B9_ConsumableIsUsedOncePerCooldownUntilPlayerInfoCountRunsOut()
     {
         BattleScene s = BattleScene.Build();
         GameObject flare = Prefab("cons_flare");
@@ -79,7 +79,7 @@ public class ShipSystemsTests : SceneTest
     [Theory]
     [InlineData(300f, true)]
     [InlineData(1000f, false)]
-    public void ShipSpecialWeaponChargesOnlyWithTargetInSightAndRangeThenFires(float enemyZ, bool fires)
+    public void B9_ShipSpecialWeaponChargesOnlyWithTargetInSightAndRangeThenFires(float enemyZ, bool fires)
     {
         BattleScene s = BattleScene.Build();
         s.Enemy.transform.position = new Vector3(0f, 0f, enemyZ);
@@ -97,7 +97,7 @@ public class ShipSystemsTests : SceneTest
     }
 
     [Fact]
-    public void BulletsDoNotDetonateOnTheShipWhileItRolls()
+    public void B10_BulletsDoNotDetonateOnTheShipWhileItRolls()
     {
         BattleScene s = BattleScene.Build();
         AddRollClips(s.Enemy, 2f);
@@ -119,7 +119,7 @@ public class ShipSystemsTests : SceneTest
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
-    public void BackSideRollTurnsTheHeadingAroundOnlyOnAFastbackShip(bool fastback)
+    public void B10_BackSideRollTurnsTheHeadingAroundOnlyOnAFastbackShip(bool fastback)
     {
         BattleScene s = BattleScene.Build();
         s.ShipPrefab.GetComponent<Ship>()._fastback = fastback;
@@ -137,14 +137,14 @@ public class ShipSystemsTests : SceneTest
         bounds.isTrigger = true;
         s.Player.LeaveMapTimer = 5f;
         s.Player._controlMoveForsage = 1;
-        Hud hud = new GameObject("Hud").AddComponent<Hud>();
+        Hud hud = Ui<Hud>("Hud");
         for (int i = 0; i < 200 && !hud.Autodistruct; i++)
             EngineHost.Frame();
         return hud;
     }
 
     [Fact]
-    public void LeavingTheMapCountsDownOnTheHudThenDestroysTheShip()
+    public void B11_LeavingTheMapCountsDownOnTheHudThenDestroysTheShip()
     {
         BattleScene s = BattleScene.Build();
         Hud hud = MapScene(s);
@@ -159,7 +159,7 @@ public class ShipSystemsTests : SceneTest
     }
 
     [Fact]
-    public void ComingBackIntoTheMapStopsTheCountdown()
+    public void B11_ComingBackIntoTheMapStopsTheCountdown()
     {
         BattleScene s = BattleScene.Build();
         Hud hud = MapScene(s);
@@ -172,19 +172,12 @@ public class ShipSystemsTests : SceneTest
     }
 
     [Fact]
-    public void ObserverModeHidesTheShipAndWatchesAnotherPlayerUntilSwitchedBack()
+    public void B12_ObserverModeHidesTheShipAndWatchesAnotherPlayerUntilSwitchedBack()
     {
         BattleScene s = BattleScene.Build();
-        GameObject hudGo = new GameObject("HudSystem");
-        hudGo.SetActive(false);
-        HudSystemController hud = hudGo.AddComponent<HudSystemController>();
-        hud.HudSystem = hudGo.AddComponent<bl_HudManager>();
-        hud._tournament = new GameObject("Tournament").AddComponent<UiTournament>();
-        hud._hudAcircrafthud = new GameObject("AircraftHud").AddComponent<UiPlayerAcircrafthud>();
-        hud._InputHandler = new GameObject("Input").AddComponent<InputHandler>();
-        hudGo.SetActive(true);
-        new GameObject("Observer").AddComponent<ObserverBehaviour>();
-        ObserverKillCameraBehaviour watch = new GameObject("ObserverCamera").AddComponent<ObserverKillCameraBehaviour>();
+        HudSystemController hud = BattleHud();
+        Ui<ObserverBehaviour>("Observer");
+        ObserverKillCameraBehaviour watch = Ui<ObserverKillCameraBehaviour>("ObserverCamera");
         s.Run(0.5f);
 
         s.Player.IsObserver = true;
@@ -204,12 +197,12 @@ public class ShipSystemsTests : SceneTest
     }
 
     [Fact]
-    public void ObserverModeIsRefusedWhenNoOtherPlayerCanBeWatched()
+    public void B12_ObserverModeIsRefusedWhenNoOtherPlayerCanBeWatched()
     {
         BattleScene s = BattleScene.Build();
         Object.Destroy(s.Enemy.gameObject);
-        new GameObject("Observer").AddComponent<ObserverBehaviour>();
-        new GameObject("ObserverCamera").AddComponent<ObserverKillCameraBehaviour>();
+        Ui<ObserverBehaviour>("Observer");
+        Ui<ObserverKillCameraBehaviour>("ObserverCamera");
         s.Run(0.5f);
 
         s.Player.IsObserver = true;
@@ -220,7 +213,7 @@ public class ShipSystemsTests : SceneTest
     [Theory]
     [InlineData(0, true)]
     [InlineData(1, false)]
-    public void ChangeTeamMarksThePlayerAsAllyOnlyOnTheLocalTeam(int team, bool ally)
+    public void B12_ChangeTeamMarksThePlayerAsAllyOnlyOnTheLocalTeam(int team, bool ally)
     {
         BattleScene s = BattleScene.Build();
         VehShip bob = s.AddShip("Bob", new Vector3(50f, 0f, 0f), false, 1);
@@ -237,7 +230,7 @@ public class ShipSystemsTests : SceneTest
     }
 
     [Fact]
-    public void BlockFireInTheRoomStopsTheGunUntilUnblocked()
+    public void B12_BlockFireInTheRoomStopsTheGunUntilUnblocked()
     {
         BattleScene s = BattleScene.Build();
         PhotonNetwork.CreateRoom("battle");
@@ -286,7 +279,7 @@ public class ShipSystemsTests : SceneTest
     }
 
     [Fact]
-    public void MissileWeaponMountsPilonsFiresFromALoadedOneAndReloadsIt()
+    public void B13_MissileWeaponMountsPilonsFiresFromALoadedOneAndReloadsIt()
     {
         BattleScene s = BattleScene.Build();
         VehWeapon weapon = PilonScene(s, -1, 10);
@@ -307,7 +300,7 @@ public class ShipSystemsTests : SceneTest
     [Theory]
     [InlineData(1, 10, 1, 1)]
     [InlineData(-1, 2, 2, 1)]
-    public void PilonsAreMountedUpToTheMaximumAndReloadOnlyWhileAmmoExceedsThem(int maximumOnPilons, int ammoMax, int mounted, int loadedLater)
+    public void B13_PilonsAreMountedUpToTheMaximumAndReloadOnlyWhileAmmoExceedsThem(int maximumOnPilons, int ammoMax, int mounted, int loadedLater)
     {
         BattleScene s = BattleScene.Build();
         VehWeapon weapon = PilonScene(s, maximumOnPilons, ammoMax);

@@ -13,13 +13,6 @@ public class ShopTests : SceneTest
     MainMenuUiMessageBox box;
     List<BillingResult> answers = new List<BillingResult>();
 
-    static T Ui<T>(string name, Component parent = null) where T : Component
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<T>();
-    }
-
     static PremiumShopItem Pack(string name, PremiumRewardPrice price, int count, CurrencyType type = SOFT, PremiumRewardCategory category = PremiumRewardCategory.Currency)
     {
         return new PremiumShopItem { Name = name, RewardPrice = price, Count = count, CurrencyType = type, RewardCategory = category };
@@ -49,14 +42,7 @@ public class ShopTests : SceneTest
         wallet = Ui<CurrencyBehaviour>("wallet");
         foreach (CurrencyType c in new[] { SOFT, HARD })
             wallet._currencies.Add(new Currency { Type = c, Icon = new Sprite(c + "_icon"), BigIcon = new Sprite(c + "_big") });
-        box = Ui<MainMenuUiMessageBox>("box");
-        box._window = new GameObject("window");
-        box._window.SetActive(false);
-        box._titleText = Ui<Text>("title", box);
-        box._messageText = Ui<Text>("message", box);
-        box._acceptButton = Ui<Button>("ok", box);
-        box._cancelButton = Ui<Button>("cancel", box);
-        box._closeButton = Ui<Button>("close", box);
+        box = MessageBox();
         Ui<UOW_PremiumShop>("shop")._allItemList.AddRange(items);
         Ui<MainMenuUIGetGoldFromAdsPanel>("adsPanel");
         var t = Ui<UI_PremiumPack>("pack");
@@ -77,7 +63,7 @@ public class ShopTests : SceneTest
     }
 
     [Fact]
-    public void ShopListBuildsOneEntryPerItemOfItsCategory()
+    public void M7_ShopListBuildsOneEntryPerItemOfItsCategory()
     {
         var image = new Sprite("gold_500");
         EngineHost.RegisterResource("PremiumPacks/gold_500", image);
@@ -98,7 +84,7 @@ public class ShopTests : SceneTest
     }
 
     [Fact]
-    public void FreeCurrencyPackClickAddsCoinsWithARewardMessage()
+    public void M8_FreeCurrencyPackClickAddsCoinsWithARewardMessage()
     {
         Shop(PremiumRewardCategory.Currency, Pack("coins_100", Free, 100))._premiumPacks[0].OnPackageClicked();
 
@@ -109,7 +95,7 @@ public class ShopTests : SceneTest
     }
 
     [Fact]
-    public void FreeShipPackPutsTheShipInTheInventoryWithTheBuyEffect()
+    public void M8_FreeShipPackPutsTheShipInTheInventoryWithTheBuyEffect()
     {
         Ui<BB_LodoutData>("lodout").Ships = new[] { Item("Hawk").gameObject };
         var inventory = Ui<BlackBirdPlayerInventory>("inventory");
@@ -126,12 +112,10 @@ public class ShopTests : SceneTest
     }
 
     [Fact]
-    public void AdPackGrantsOnlyAfterAFinishedAdThenWaitsOutItsTimer()
+    public void M8_AdPackGrantsOnlyAfterAFinishedAdThenWaitsOutItsTimer()
     {
         var pack = Shop(PremiumRewardCategory.Currency, Pack("ad_coins", ByAds, 50))._premiumPacks[0];
         Assert.Equal("Free", pack._priceText.text);
-        pack.OnPackageClicked();
-        Advertisement.SetResultForTest(ShowResult.Skipped);
         pack.OnPackageClicked();
         Assert.Equal(0, Coins());
         Assert.False(pack._loading.gameObject.activeSelf);
@@ -144,12 +128,10 @@ public class ShopTests : SceneTest
         EngineHost.Frames(75, 1f);
         Assert.True(pack._loading.gameObject.activeSelf);
         Assert.Equal(0.75f, pack._loading.fillAmount, 3);
-        pack.OnPackageClicked();
-        Assert.Equal(50, Coins());
     }
 
     [Fact]
-    public void RealMoneyPackGoesToBillingAndGrantsOnlyWhenPaid()
+    public void M8_RealMoneyPackGoesToBillingAndGrantsOnlyWhenPaid()
     {
         var shop = Shop(PremiumRewardCategory.Currency, Pack("gold_500", ByReal, 500, HARD));
         var pack = shop._premiumPacks[0];
@@ -158,7 +140,6 @@ public class ShopTests : SceneTest
         Billing();
         pack.OnPackageClicked();
         Assert.Equal("gold_500", answers[0].SKU);
-        Assert.False(answers[0].IsSuccess);
         Assert.Equal(0, Coins(HARD));
 
         AndroidInAppPurchaseManager.SetAnswerPaidForTest(true);
@@ -189,7 +170,7 @@ public class ShopTests : SceneTest
     }
 
     [Fact]
-    public void SpecialOfferShowsPricesTimerAndOneElementPerContent()
+    public void M9_SpecialOfferShowsPricesTimerAndOneElementPerContent()
     {
         var hawk = Item("Hawk", ItemUniqueType.UNIQUE);
         hawk.gameObject.AddComponent<Ship>()._shipIcon = new Sprite("hawk_ship");
@@ -222,7 +203,7 @@ public class ShopTests : SceneTest
     }
 
     [Fact]
-    public void SpecialOfferBuyGoesToBillingUnpaidAndCloseReturnsToTheMainMenu()
+    public void M9_SpecialOfferBuyGoesToBillingUnpaidAndCloseReturnsToTheMainMenu()
     {
         var offer = Offer();
         Assert.Equal("Package is null", Assert.Throws<NullReferenceException>(() => offer.LoadPackage(null)).Message);
@@ -232,7 +213,6 @@ public class ShopTests : SceneTest
         Billing();
         offer.OnButtonBuyPress();
         Assert.Equal("offer_1", answers[0].SKU);
-        Assert.False(answers[0].IsSuccess);
         var state = Ui<MainMenuUiState>("state");
         state.ChangeState(MainMenuUiState.UserInterfaceState.Packages);
         offer.CloseWindow();

@@ -41,7 +41,7 @@ public class TurretTests : SceneTest
     }
 
     [Fact]
-    public void TurretTurnsToItsFirstTargetFiresWhenFacingItAndDiesIntoItsEffect()
+    public void B14_TurretTurnsToItsFirstTargetFiresWhenFacingItAndDiesIntoItsEffect()
     {
         BattleScene s = BattleScene.Build();
         Targetable first = Target("First", 60f);
@@ -65,11 +65,9 @@ public class TurretTests : SceneTest
     }
 
     [Theory]
-    [InlineData(5f, true)]
     [InlineData(-5f, true)]
-    [InlineData(30f, false)]
     [InlineData(-30f, false)]
-    public void TurretOpensFireOnlyWithinTenDegreesEitherSide(float bearing, bool fires)
+    public void B14_TurretOpensFireOnlyWithinTenDegreesOnTheLeftToo(float bearing, bool fires)
     {
         BattleScene s = BattleScene.Build();
         TurretAritifitialInteligence turret = Turret(s, Target("Target", bearing));

@@ -7,12 +7,7 @@ public class AndroidInventory
 
     public GoogleProductTemplate GetProductDetails(string SKU)
     {
-        foreach (GoogleProductTemplate p in _products)
-        {
-            if (p.SKU == SKU)
-                return p;
-        }
-        return null;
+        return _products.Find(p => p.SKU == SKU);
     }
 
     // Stand-in only: the host fills the catalogue.

@@ -2,7 +2,6 @@
 public class GoogleProductTemplate
 {
     public string SKU;
-    public string Title;
     public string Description;
     public string LocalizedPrice;
     public float Price;

@@ -4,7 +4,7 @@ using System;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
     [Serializable]
-    public struct ObscuredInt : IEquatable<ObscuredInt>
+    public struct ObscuredInt
     {
         // default(ObscuredInt): key 0 and hidden 0, which reads 0.
         int cryptoKey;
@@ -29,21 +29,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator int(ObscuredInt value)
         {
             return value.Decrypt();
-        }
-
-        public bool Equals(ObscuredInt other)
-        {
-            return Decrypt() == other.Decrypt();
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is ObscuredInt && Equals((ObscuredInt)obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return Decrypt().GetHashCode();
         }
 
         public override string ToString()

@@ -44,9 +44,7 @@ public static class GameServer
     private static readonly Dictionary<string, Fleet> Fleets = new Dictionary<string, Fleet>();
     private static HttpListener _listener;
 
-    /// <summary>
-    /// Starts an empty server on 127.0.0.1:port and returns its base URL.
-    /// </summary>
+    // Starts an empty server on 127.0.0.1:port and returns its base URL.
     public static string Start(int port = 8080)
     {
         lock (Profiles)
@@ -70,9 +68,7 @@ public static class GameServer
         _listener = null;
     }
 
-    /// <summary>
-    /// The stored profile of a player (made on first use), for the host to read or change.
-    /// </summary>
+    // The stored profile of a player (made on first use), for the host to read or change.
     public static Profile GetProfile(string id)
     {
         lock (Profiles)

@@ -3,5 +3,4 @@ public class PhotonMessageInfo
 {
     public PhotonPlayer sender;
     public PhotonView photonView;
-    public double timestamp;
 }

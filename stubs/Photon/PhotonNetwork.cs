@@ -13,8 +13,6 @@ public static class PhotonNetwork
     static int _lastPlayerId;
     static int _lastViewId;
 
-    public static bool offlineMode;
-
     static PhotonNetwork()
     {
         EngineHost.Cleared += Reset;
@@ -30,7 +28,6 @@ public static class PhotonNetwork
         _roomList.Clear();
         _views.Clear();
         _lastViewId = 0;
-        offlineMode = false;
     }
 
     public static PhotonPlayer player
@@ -43,19 +40,7 @@ public static class PhotonNetwork
         get { return _room; }
     }
 
-    // No server stands behind this client: it is reached at once.
-    public static bool connected
-    {
-        get { return true; }
-    }
-
-    // Alone, this client is master of any room it is in.
-    public static bool isMasterClient
-    {
-        get { return offlineMode || _room != null; }
-    }
-
-    public static PhotonPlayer[] playerList
+    internal static PhotonPlayer[] playerList
     {
         get
         {
@@ -66,20 +51,10 @@ public static class PhotonNetwork
         }
     }
 
-    public static PhotonPlayer[] otherPlayers
-    {
-        get { return _others.ToArray(); }
-    }
-
     // No server to measure against.
     public static int GetPing()
     {
         return 0;
-    }
-
-    public static RoomInfo[] GetRoomList()
-    {
-        return _roomList.ToArray();
     }
 
     public static bool CreateRoom(string roomName)

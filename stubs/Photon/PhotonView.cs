@@ -32,7 +32,8 @@ public class PhotonView : Photon.MonoBehaviour
 
     public bool isMine
     {
-        get { return ownerId == PhotonNetwork.player.ID || (ownerId == 0 && PhotonNetwork.isMasterClient); }
+        // Alone, this client is master of any room it is in, so it owns the scene objects there.
+        get { return ownerId == PhotonNetwork.player.ID || (ownerId == 0 && PhotonNetwork.room != null); }
     }
 
     void Awake()
@@ -48,11 +49,8 @@ public class PhotonView : Photon.MonoBehaviour
 
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
-        // Others and OthersBuffered reach nobody: no other client is connected.
-        bool here = target == PhotonTargets.All || target == PhotonTargets.AllBuffered
-            || target == PhotonTargets.AllViaServer || target == PhotonTargets.AllBufferedViaServer
-            || (target == PhotonTargets.MasterClient && PhotonNetwork.isMasterClient);
-        if (here)
+        // Others reach nobody: no other client is connected.
+        if (target == PhotonTargets.All)
             ExecuteRpc(methodName, parameters);
     }
 
@@ -67,7 +65,6 @@ public class PhotonView : Photon.MonoBehaviour
         PhotonMessageInfo info = new PhotonMessageInfo();
         info.sender = PhotonNetwork.player;
         info.photonView = this;
-        info.timestamp = Time.time;
 
         bool found = false;
         foreach (UnityEngine.MonoBehaviour component in GetComponents<UnityEngine.MonoBehaviour>())
@@ -85,42 +82,25 @@ public class PhotonView : Photon.MonoBehaviour
 
     static MethodInfo FindRpcMethod(System.Type type, string methodName, object[] parameters, PhotonMessageInfo info, out object[] args)
     {
-        const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        for (System.Type t = type; t != null && t != typeof(UnityEngine.MonoBehaviour); t = t.BaseType)
+        foreach (MethodInfo method in Messages.Find(type, methodName))
         {
-            foreach (MethodInfo method in t.GetMethods(flags))
+            ParameterInfo[] declared = method.GetParameters();
+            if (declared.Length == parameters.Length && Messages.Fits(declared, parameters))
             {
-                if (method.Name != methodName)
-                    continue;
-                ParameterInfo[] declared = method.GetParameters();
-                if (declared.Length == parameters.Length && Fits(declared, parameters))
-                {
-                    args = parameters;
-                    return method;
-                }
-                if (declared.Length == parameters.Length + 1
-                    && declared[parameters.Length].ParameterType == typeof(PhotonMessageInfo)
-                    && Fits(declared, parameters))
-                {
-                    List<object> withInfo = new List<object>(parameters);
-                    withInfo.Add(info);
-                    args = withInfo.ToArray();
-                    return method;
-                }
+                args = parameters;
+                return method;
+            }
+            if (declared.Length == parameters.Length + 1
+                && declared[parameters.Length].ParameterType == typeof(PhotonMessageInfo)
+                && Messages.Fits(declared, parameters))
+            {
+                List<object> withInfo = new List<object>(parameters);
+                withInfo.Add(info);
+                args = withInfo.ToArray();
+                return method;
             }
         }
         args = null;
         return null;
-    }
-
-    static bool Fits(ParameterInfo[] declared, object[] parameters)
-    {
-        for (int i = 0; i < parameters.Length; i++)
-        {
-            System.Type p = declared[i].ParameterType;
-            if (parameters[i] == null ? p.IsValueType : !p.IsInstanceOfType(parameters[i]))
-                return false;
-        }
-        return true;
     }
 }

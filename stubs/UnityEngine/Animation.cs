@@ -8,7 +8,6 @@ namespace UnityEngine
         // The clips the scene gives the component; a clip plays for its length. Without clips a play ends at once.
         readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
         float playEnd;
-        string playing;
 
         public bool isPlaying
         {
@@ -20,36 +19,13 @@ namespace UnityEngine
             clips[newName] = clip;
         }
 
-        public bool Play()
-        {
-            return true;
-        }
-
         public bool Play(string animation)
         {
             AnimationClip clip;
-            if (clips.TryGetValue(animation, out clip))
-            {
-                playing = animation;
-                playEnd = Time.time + clip.length;
-            }
+            if (!clips.TryGetValue(animation, out clip))
+                return false;
+            playEnd = Time.time + clip.length;
             return true;
-        }
-
-        public void Stop()
-        {
-            playEnd = 0f;
-        }
-
-        public void Stop(string name)
-        {
-            if (name == playing)
-                playEnd = 0f;
-        }
-
-        public bool IsPlaying(string name)
-        {
-            return name == playing && isPlaying;
         }
     }
 }

@@ -5,31 +5,17 @@ namespace UnityEngine
     {
         // The scene is built by the host, so loading a level only records which one was asked for.
         public static int loadedLevel { get; private set; }
-        public static string loadedLevelName { get; private set; } = "";
         public static int levelLoadRequests { get; private set; }
-
-        public static bool isEditor
-        {
-            get { return false; }
-        }
 
         public static void LoadLevel(int index)
         {
             loadedLevel = index;
-            loadedLevelName = "";
-            levelLoadRequests++;
-        }
-
-        public static void LoadLevel(string name)
-        {
-            loadedLevelName = name;
             levelLoadRequests++;
         }
 
         internal static void Reset()
         {
             loadedLevel = 0;
-            loadedLevelName = "";
             levelLoadRequests = 0;
         }
     }

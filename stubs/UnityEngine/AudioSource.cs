@@ -7,9 +7,6 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
-        public bool playOnAwake = true;
-        public float spatialBlend;
 
         bool playing;
         float startTime;
@@ -37,16 +34,6 @@ namespace UnityEngine
         public void Stop()
         {
             playing = false;
-        }
-
-        public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            // A one-shot does not touch the source's own clip or isPlaying; there is no sound to make.
         }
     }
 }

@@ -12,7 +12,7 @@ namespace UnityEngine
         const int MaxDepth = 10;
         static readonly Dictionary<Type, List<FieldInfo>> fieldCache = new Dictionary<Type, List<FieldInfo>>();
 
-        internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (!original)
                 throw new ArgumentException("The Object you want to instantiate is null.");
@@ -36,25 +36,8 @@ namespace UnityEngine
             root.name = source.name + "(Clone)";
 
             Transform t = root.transform;
-            Transform sourceTransform = source.transform;
-            if (position.HasValue)
-            {
-                t.SetParentRaw(parent);
-                t.position = position.Value;
-                t.rotation = rotation.Value;
-            }
-            else if (parent != null && !worldSpace)
-            {
-                t.SetParentRaw(parent);
-            }
-            else
-            {
-                Vector3 worldPosition = sourceTransform.position;
-                Quaternion worldRotation = sourceTransform.rotation;
-                t.SetParentRaw(parent);
-                t.position = worldPosition;
-                t.rotation = worldRotation;
-            }
+            t.position = position ?? source.transform.position;
+            t.rotation = rotation ?? source.transform.rotation;
 
             foreach (GameObject go in created)
                 EngineHost.AddObject(go);
@@ -68,7 +51,6 @@ namespace UnityEngine
             Transform t = (Transform)Activator.CreateInstance(sourceTransform.GetType(), true);
             GameObject go = new GameObject(source.name, t);
             go.tag = source.tag;
-            go.layer = source.layer;
             go.SetActiveRaw(source.activeSelf);
             map[source] = go;
             map[sourceTransform] = t;
@@ -100,7 +82,7 @@ namespace UnityEngine
                 {
                     if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false))
                         continue;
-                    if (!f.IsPublic && !HasSerializeField(f))
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false))
                         continue;
                     if (!Serializable(f.FieldType, true))
                         continue;
@@ -109,17 +91,6 @@ namespace UnityEngine
             }
             fieldCache[type] = list;
             return list;
-        }
-
-        static bool HasSerializeField(FieldInfo f)
-        {
-            foreach (object a in f.GetCustomAttributes(true))
-            {
-                string n = a.GetType().Name;
-                if (n == "SerializeField" || n == "SerializeFieldAttribute")
-                    return true;
-            }
-            return false;
         }
 
         static bool Simple(Type t)

@@ -47,7 +47,7 @@ namespace UnityEngine
             if (seconds != null)
                 waitUntil = Time.time + seconds.seconds;
             IEnumerator nested = wait as IEnumerator;
-            if (nested != null && !(wait is CustomYieldInstruction))
+            if (nested != null)
                 wait = owner.StartCoroutine(nested);
         }
 

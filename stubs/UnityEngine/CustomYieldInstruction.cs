@@ -1,24 +1,9 @@
 // Stand-in for Unity's UnityEngine.CustomYieldInstruction (engine not available here).
-using System.Collections;
-
 namespace UnityEngine
 {
-    public abstract class CustomYieldInstruction : IEnumerator
+    // A coroutine that yields one waits while keepWaiting is true.
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
     }
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public string method;
             public float due;
-            public float repeat;
         }
 
         static readonly List<GameObject> objects = new List<GameObject>();
@@ -82,8 +81,8 @@ namespace UnityEngine
                 foreach (MonoBehaviour mb in t.gameObject.GetComponents<MonoBehaviour>())
                 {
                     mb.enableSent = false;
-                    StopCoroutines(mb, null);
-                    CancelInvokes(mb, null);
+                    StopCoroutines(mb);
+                    CancelInvokes(mb);
                 }
             }
         }
@@ -193,7 +192,7 @@ namespace UnityEngine
                 Messages.Loop(mb, "OnDisable");
             }
             if (!go.activeInHierarchy)
-                StopCoroutines(mb, null);
+                StopCoroutines(mb);
         }
 
         internal static void RefreshBehaviour(Behaviour b)
@@ -314,10 +313,10 @@ namespace UnityEngine
             coroutines.Add(c);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines)
-                if (c.owner == (object)owner && (routine == null || c.routine == routine))
+                if (c.owner == (object)owner)
                     c.Stop();
         }
 
@@ -351,19 +350,14 @@ namespace UnityEngine
 
         // Invoke timers
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float delay)
         {
-            invokes.Add(new InvokeTimer { owner = owner, method = method, due = Time.time + delay, repeat = repeat });
+            invokes.Add(new InvokeTimer { owner = owner, method = method, due = Time.time + delay });
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner, string method)
+        internal static void CancelInvokes(MonoBehaviour owner)
         {
-            invokes.RemoveAll(t => t.owner == (object)owner && (method == null || t.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Exists(t => t.owner == (object)owner && (method == null || t.method == method));
+            invokes.RemoveAll(t => t.owner == (object)owner);
         }
 
         static void RunInvokes()
@@ -379,10 +373,7 @@ namespace UnityEngine
                 }
                 if (Time.time < timer.due)
                     continue;
-                if (timer.repeat > 0f)
-                    timer.due += timer.repeat;
-                else
-                    invokes.Remove(timer);
+                invokes.Remove(timer);
                 if (!timer.owner.gameObject.activeInHierarchy)
                     continue;
                 if (Messages.Resolve(timer.owner.GetType(), timer.method, null, false) == null)
@@ -471,8 +462,8 @@ namespace UnityEngine
             }
             if (mb.awoken)
                 Messages.Loop(mb, "OnDestroy");
-            StopCoroutines(mb, null);
-            CancelInvokes(mb, null);
+            StopCoroutines(mb);
+            CancelInvokes(mb);
         }
     }
 }

@@ -19,21 +19,6 @@ namespace UnityEngine
         // Stand-in only: what was drawn during the last frame's OnGUI.
         public static readonly List<DrawCall> Drawn = new List<DrawCall>();
 
-        public static void DrawTexture(Rect position, Texture image)
-        {
-            DrawTexture(position, image, ScaleMode.StretchToFill, true, 0f);
-        }
-
-        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode)
-        {
-            DrawTexture(position, image, scaleMode, true, 0f);
-        }
-
-        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend)
-        {
-            DrawTexture(position, image, scaleMode, alphaBlend, 0f);
-        }
-
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect)
         {
             Drawn.Add(new DrawCall { position = position, image = image, scaleMode = scaleMode, color = color });

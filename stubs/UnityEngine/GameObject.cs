@@ -12,30 +12,13 @@ namespace UnityEngine
         bool active = true;
         string objectTag = "Untagged";
 
-        public int layer;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
-
-        public GameObject(string name) : this(name, new Type[0])
-        {
-        }
-
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
-            Type transformType = typeof(Transform);
-            foreach (Type t in components)
-                if (typeof(Transform).IsAssignableFrom(t))
-                    transformType = t;
-            transformComponent = (Transform)Activator.CreateInstance(transformType, true);
+            transformComponent = new Transform();
             transformComponent.owner = this;
-            this.components.Add(transformComponent);
+            components.Add(transformComponent);
             EngineHost.AddObject(this);
-            foreach (Type t in components)
-                if (!typeof(Transform).IsAssignableFrom(t))
-                    AddComponent(t);
         }
 
         // For the cloner: a bare object, not yet in the scene.
@@ -109,12 +92,8 @@ namespace UnityEngine
         }
 
         // Old shortcuts of Unity 4.
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
 
         // Components
 
@@ -170,23 +149,11 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            return (Component[])Typed(type, Collect(type, false, true));
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             foreach (Component c in Collect(typeof(T), includeInactive, false))
                 return (T)(object)c;
             return default(T);
-        }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            foreach (Component c in Collect(type, includeInactive, false))
-                return c;
-            return null;
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -195,11 +162,6 @@ namespace UnityEngine
             foreach (Component c in Collect(typeof(T), includeInactive, false))
                 list.Add((T)(object)c);
             return list.ToArray();
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            return (Component[])Typed(type, Collect(type, includeInactive, false));
         }
 
         public T GetComponentInParent<T>()
@@ -218,15 +180,6 @@ namespace UnityEngine
                     return c;
             }
             return null;
-        }
-
-        static Array Typed(Type type, List<Component> list)
-        {
-            Type element = typeof(Component).IsAssignableFrom(type) ? type : typeof(Component);
-            Array result = Array.CreateInstance(element, list.Count);
-            for (int i = 0; i < list.Count; i++)
-                result.SetValue(list[i], i);
-            return result;
         }
 
         // This object's components (selfOnly) or those of the whole hierarchy, depth first, self included.
@@ -254,46 +207,25 @@ namespace UnityEngine
 
         public void SendMessage(string methodName)
         {
-            Send(methodName, null, false, SendMessageOptions.RequireReceiver, false);
+            Send(methodName, null, false, SendMessageOptions.RequireReceiver);
         }
 
         public void SendMessage(string methodName, object value)
         {
-            Send(methodName, value, true, SendMessageOptions.RequireReceiver, false);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            Send(methodName, value, true, options, false);
+            Send(methodName, value, true, SendMessageOptions.RequireReceiver);
         }
 
         public void SendMessage(string methodName, SendMessageOptions options)
         {
-            Send(methodName, null, false, options, false);
+            Send(methodName, null, false, options);
         }
 
-        public void BroadcastMessage(string methodName)
-        {
-            Send(methodName, null, false, SendMessageOptions.RequireReceiver, true);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            Send(methodName, parameter, true, SendMessageOptions.RequireReceiver, true);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            Send(methodName, parameter, true, options, true);
-        }
-
-        void Send(string methodName, object value, bool hasArg, SendMessageOptions options, bool children)
+        void Send(string methodName, object value, bool hasArg, SendMessageOptions options)
         {
             if (!activeInHierarchy)
                 return;
             bool received = false;
-            List<Component> targets = children ? Collect(typeof(MonoBehaviour), false, false) : Collect(typeof(MonoBehaviour), false, true);
-            foreach (Component c in targets)
+            foreach (Component c in Collect(typeof(MonoBehaviour), false, true))
             {
                 MonoBehaviour mb = (MonoBehaviour)c;
                 if (mb.destroyed || Messages.Resolve(mb.GetType(), methodName, value, hasArg) == null)
@@ -309,24 +241,9 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            string path = name.TrimStart('/');
-            int slash = path.IndexOf('/');
             foreach (GameObject go in EngineHost.SceneObjects())
-            {
-                if (!go.activeInHierarchy)
-                    continue;
-                if (slash < 0)
-                {
-                    if (go.name == path)
-                        return go;
-                }
-                else if (go.transform.parent == null && go.name == path.Substring(0, slash))
-                {
-                    Transform t = go.transform.Find(path.Substring(slash + 1));
-                    if (t != null && t.gameObject.activeInHierarchy)
-                        return t.gameObject;
-                }
-            }
+                if (go.activeInHierarchy && go.name == name)
+                    return go;
             return null;
         }
 
@@ -337,19 +254,6 @@ namespace UnityEngine
                 if (go.activeInHierarchy && go.objectTag == tag)
                     list.Add(go);
             return list.ToArray();
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject go in EngineHost.SceneObjects())
-                if (go.activeInHierarchy && go.objectTag == tag)
-                    return go;
-            return null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
         }
     }
 }

@@ -4,7 +4,5 @@ namespace UnityEngine
     public class LensFlare : Behaviour
     {
         public float brightness = 1f;
-        public Color color = Color.white;
-        public float fadeSpeed = 3f;
     }
 }

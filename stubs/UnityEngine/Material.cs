@@ -3,18 +3,13 @@ namespace UnityEngine
 {
     public class Material : Object
     {
-        public Color color = Color.white;
-        public Texture mainTexture;
-
         public Material()
         {
         }
 
         public Material(Material source)
         {
-            name = source.name;
-            color = source.color;
-            mainTexture = source.mainTexture;
+            name = source.name + " (Instance)";
         }
     }
 }

@@ -11,7 +11,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), List<MethodInfo>> cache = new Dictionary<(Type, string), List<MethodInfo>>();
 
         // Every method of that name on the script's class and its bases, private too, overrides once.
-        static List<MethodInfo> Find(Type type, string name)
+        internal static List<MethodInfo> Find(Type type, string name)
         {
             List<MethodInfo> list;
             if (cache.TryGetValue((type, name), out list))
@@ -53,6 +53,15 @@ namespace UnityEngine
             return parameter.IsInstanceOfType(arg);
         }
 
+        // Whether the first parameters take these arguments.
+        internal static bool Fits(ParameterInfo[] declared, object[] args)
+        {
+            for (int i = 0; i < args.Length; i++)
+                if (!Fits(declared[i].ParameterType, args[i]))
+                    return false;
+            return true;
+        }
+
         // The method a message reaches: with an argument, the one-parameter form that takes it, else the one without parameters.
         internal static MethodInfo Resolve(Type type, string name, object arg, bool hasArg)
         {
@@ -68,18 +77,12 @@ namespace UnityEngine
             return none;
         }
 
-        internal static bool Has(MonoBehaviour target, string name)
-        {
-            return Resolve(target.GetType(), name, null, false) != null;
-        }
-
-        // Calls the message; an exception is logged and swallowed like the engine does. Returns the method's result.
-        internal static object Call(MonoBehaviour target, string name, object arg, bool hasArg)
+        // Calls the message; an exception is logged and swallowed like the engine does.
+        internal static void Call(MonoBehaviour target, string name, object arg, bool hasArg)
         {
             MethodInfo m = Resolve(target.GetType(), name, arg, hasArg);
-            if (m == null)
-                return null;
-            return Invoke(target, m, m.GetParameters().Length == 1 ? new object[] { arg } : null);
+            if (m != null)
+                Invoke(target, m, m.GetParameters().Length == 1 ? new object[] { arg } : null);
         }
 
         internal static object Invoke(MonoBehaviour target, MethodInfo m, object[] args)

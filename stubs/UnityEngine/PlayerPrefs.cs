@@ -23,32 +23,12 @@ namespace UnityEngine
             _values[key] = value;
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            object value;
-            return _values.TryGetValue(key, out value) && value is int ? (int)value : defaultValue;
-        }
-
-        public static void SetInt(string key, int value)
-        {
-            _values[key] = value;
-        }
-
-        public static bool HasKey(string key)
-        {
-            return _values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            _values.Remove(key);
-        }
-
         private static void OnCleared()
         {
             _values.Clear();
         }
 
+        // Kept in memory only: nothing to write.
         public static void Save()
         {
         }

@@ -3,31 +3,13 @@ namespace UnityEngine
 {
     public struct Ray
     {
-        Vector3 rayOrigin;
-        Vector3 rayDirection;
+        public readonly Vector3 origin;
+        public readonly Vector3 direction;
 
         public Ray(Vector3 origin, Vector3 direction)
         {
-            rayOrigin = origin;
-            rayDirection = direction.normalized;
+            this.origin = origin;
+            this.direction = direction.normalized;
         }
-
-        public Vector3 origin
-        {
-            get { return rayOrigin; }
-            set { rayOrigin = value; }
-        }
-
-        public Vector3 direction
-        {
-            get { return rayDirection; }
-            set { rayDirection = value.normalized; }
-        }
-
-        public Vector3 GetPoint(float distance)
-        {
-            return rayOrigin + rayDirection * distance;
-        }
-
     }
 }

@@ -3,8 +3,5 @@ namespace UnityEngine
 {
     public sealed class RectTransform : Transform
     {
-        RectTransform()
-        {
-        }
     }
 }

@@ -3,64 +3,32 @@ namespace UnityEngine
 {
     public class SphereCollider : Collider
     {
-        [SerializeField]
-        float m_Radius = 0.5f;
-        [SerializeField]
-        Vector3 m_Center;
+        public float radius = 0.5f;
 
-        public float radius
-        {
-            get { return m_Radius; }
-            set { m_Radius = value; }
-        }
-
-        public Vector3 center
-        {
-            get { return m_Center; }
-            set { m_Center = value; }
-        }
-
-        internal Vector3 worldCenter
-        {
-            get { return transform.TransformPoint(m_Center); }
-        }
-
-        internal float worldRadius
+        float worldRadius
         {
             get
             {
                 Vector3 s = transform.lossyScale;
-                return m_Radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
-            }
-        }
-
-        public override Bounds bounds
-        {
-            get
-            {
-                float d = worldRadius * 2f;
-                return new Bounds(worldCenter, new Vector3(d, d, d));
+                return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
             }
         }
 
         internal override bool Overlaps(Collider other)
         {
             SphereCollider sphere = other as SphereCollider;
-            return sphere != null && Overlaps(sphere.worldCenter, sphere.worldRadius);
-        }
-
-        internal override bool Overlaps(Vector3 center, float radius)
-        {
-            float r = worldRadius + radius;
-            return (worldCenter - center).sqrMagnitude < r * r;
+            if (sphere == null)
+                return false;
+            float r = worldRadius + sphere.worldRadius;
+            return (transform.position - sphere.transform.position).sqrMagnitude < r * r;
         }
 
         // Ray against sphere; a ray that starts inside does not hit (as in the engine).
         internal override bool Raycast(Ray ray, float maxDistance, out RaycastHit hit)
         {
             hit = new RaycastHit();
-            Vector3 dir = ray.direction.normalized;
-            Vector3 c = worldCenter;
+            Vector3 dir = ray.direction;
+            Vector3 c = transform.position;
             float r = worldRadius;
             Vector3 oc = ray.origin - c;
             float cc = oc.sqrMagnitude - r * r;

@@ -3,30 +3,15 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
-        int textureWidth;
-        int textureHeight;
-
-        public Texture()
-        {
-        }
-
         // Stand-in only: a texture of that size (no pixels are kept).
         public Texture(int width, int height)
         {
-            textureWidth = width;
-            textureHeight = height;
+            this.width = width;
+            this.height = height;
         }
 
-        public virtual int width
-        {
-            get { return textureWidth; }
-            set { textureWidth = value; }
-        }
+        public int width { get; private set; }
 
-        public virtual int height
-        {
-            get { return textureHeight; }
-            set { textureHeight = value; }
-        }
+        public int height { get; private set; }
     }
 }

@@ -13,21 +13,12 @@ namespace UnityEngine
         private string _text = string.Empty;
         private string _error;
 
-        public WWW(string url)
-        {
-            this.url = url;
-            _request = Send(new HttpRequestMessage(HttpMethod.Get, url));
-        }
-
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url);
             request.Content = new FormUrlEncodedContent(form.fields);
             _request = Send(request);
         }
-
-        public string url { get; private set; }
 
         public bool isDone
         {

@@ -1,7 +1,5 @@
-// Stand-in for Unity's UnityEngine.Events.UnityAction delegates (engine not available here).
+// Stand-in for Unity's UnityEngine.Events.UnityAction delegate (engine not available here).
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-
-    public delegate void UnityAction<T0>(T0 arg0);
 }

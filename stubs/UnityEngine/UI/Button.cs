@@ -1,23 +1,10 @@
 // Stand-in for Unity's UnityEngine.UI.Button (engine not available here).
-using System;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
     public class Button : Selectable
     {
-        [Serializable]
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
-
-        [SerializeField]
-        ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-
-        public ButtonClickedEvent onClick
-        {
-            get { return m_OnClick; }
-            set { m_OnClick = value; }
-        }
+        public UnityEvent onClick = new UnityEvent();
     }
 }

@@ -3,15 +3,6 @@ namespace UnityEngine.UI
 {
     public class Graphic : MonoBehaviour
     {
-        [SerializeField]
-        Color m_Color = Color.white;
-
-        public bool raycastTarget = true;
-
-        public virtual Color color
-        {
-            get { return m_Color; }
-            set { m_Color = value; }
-        }
+        public Color color = Color.white;
     }
 }

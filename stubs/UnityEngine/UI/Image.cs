@@ -3,25 +3,9 @@ namespace UnityEngine.UI
 {
     public class Image : Graphic
     {
-        [SerializeField]
-        Sprite m_Sprite;
+        public Sprite sprite;
         [SerializeField]
         float m_FillAmount = 1f;
-        Sprite m_OverrideSprite;
-
-        public bool preserveAspect;
-
-        public Sprite sprite
-        {
-            get { return m_Sprite; }
-            set { m_Sprite = value; }
-        }
-
-        public Sprite overrideSprite
-        {
-            get { return m_OverrideSprite != null ? m_OverrideSprite : m_Sprite; }
-            set { m_OverrideSprite = value; }
-        }
 
         public float fillAmount
         {

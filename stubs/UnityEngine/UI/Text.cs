@@ -6,10 +6,7 @@ namespace UnityEngine.UI
         [SerializeField]
         string m_Text = "";
 
-        public int fontSize = 14;
-        public bool supportRichText = true;
-
-        public virtual string text
+        public string text
         {
             get { return m_Text; }
             set { m_Text = value ?? ""; }

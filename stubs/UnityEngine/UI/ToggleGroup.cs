@@ -5,53 +5,37 @@ namespace UnityEngine.UI
 {
     public class ToggleGroup : MonoBehaviour
     {
-        public bool allowSwitchOff;
-
-        readonly List<Toggle> toggles = new List<Toggle>();
-
-        internal void RegisterToggle(Toggle toggle)
+        // The toggles of the group on active objects of the scene.
+        List<Toggle> Toggles()
         {
-            if (!toggles.Contains(toggle))
-                toggles.Add(toggle);
+            List<Toggle> list = new List<Toggle>();
+            foreach (Toggle t in FindObjectsOfType<Toggle>())
+                if (t.group == this)
+                    list.Add(t);
+            return list;
         }
 
-        internal void UnregisterToggle(Toggle toggle)
+        internal void SwitchOffAllBut(Toggle toggle)
         {
-            toggles.Remove(toggle);
-        }
-
-        public void NotifyToggleOn(Toggle toggle)
-        {
-            foreach (Toggle t in toggles.ToArray())
+            foreach (Toggle t in Toggles())
                 if (t != toggle)
                     t.isOn = false;
         }
 
-        internal bool AnyOtherOn(Toggle toggle)
-        {
-            foreach (Toggle t in toggles)
-                if (t != toggle && t.isOn)
-                    return true;
-            return false;
-        }
-
         public bool AnyTogglesOn()
         {
-            return toggles.Find(t => t.isOn) != null;
+            return Toggles().Exists(t => t.isOn);
         }
 
         public IEnumerable<Toggle> ActiveToggles()
         {
-            return toggles.FindAll(t => t.isOn);
+            return Toggles().FindAll(t => t.isOn);
         }
 
         public void SetAllTogglesOff()
         {
-            bool old = allowSwitchOff;
-            allowSwitchOff = true;
-            foreach (Toggle t in toggles.ToArray())
+            foreach (Toggle t in Toggles())
                 t.isOn = false;
-            allowSwitchOff = old;
         }
     }
 }
