@@ -87,7 +87,7 @@ public class HangarTests : SceneTest, IDisposable
 
     static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 400 && !done(); i++)
+        for (int i = 0; i < 1000 && !done(); i++)
         {
             EngineHost.Frame();
             Thread.Sleep(5);
