@@ -17,18 +17,7 @@ public static class Utilities
         Vector3 look = Quaternion.LookRotation(target - from.position).eulerAngles;
         Vector3 current = from.eulerAngles;
 
-        return new Vector3(AngleBetween(current.x, look.x), AngleBetween(current.y, look.y), 0f);
-    }
-
-    // Shortest signed turn from a to b, -180..180.
-    private static float AngleBetween(float a, float b)
-    {
-        float d = (b - a) % 360f;
-        if (d > 180f)
-            d -= 360f;
-        if (d < -180f)
-            d += 360f;
-        return d;
+        return new Vector3(Mathf.DeltaAngle(current.x, look.x), Mathf.DeltaAngle(current.y, look.y), 0f);
     }
 
     /// <summary>
