@@ -56,7 +56,7 @@ public class BB_Customizer : MonoBehaviour
         if (Vehicle != null)
         {
             _defaultAircraftPosition = Vehicle.transform.position;
-            _defaultAircraftRotation = Vehicle.transform.rotation.ToEuler();
+            _defaultAircraftRotation = Vehicle.transform.rotation.eulerAngles;
         }
 
         _lastEquipBehaviour = GetComponent<BB_LastEquipBehaviour>();

@@ -78,6 +78,9 @@ public class PhpVersionTest : MonoBehaviour
         if (!string.IsNullOrEmpty(www.error))
         {
             Debug.LogError(page + ": " + www.error + " " + www.text);
+            // A refused buy leaves nothing to fit when the profile comes back.
+            if (page == "buy.php")
+                BB_Customizer.instance.SetLastItemDbx(string.Empty);
             yield break;
         }
 

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using System.Linq.Expressions;
 
 /// <summary>
-/// Drives only the alpha of an Image or Text on this object, keeping the RGB it had at Start.
+/// Drives only the alpha of an Image or Text on this object, keeping the RGB it had at Awake.
 /// </summary>
 public class TweenAlpha_StandartGUI : MonoBehaviour
 {
@@ -52,7 +52,7 @@ public class TweenAlpha_StandartGUI : MonoBehaviour
         IsCompleted = false;
     }
 
-    void Start()
+    void Awake()
     {
         if (gameObject.GetComponent<Image>() != null)
             TweenTarget = TweenTargetType.Image;

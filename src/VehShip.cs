@@ -3862,7 +3862,7 @@ public class VehShip : Photon.MonoBehaviour
             if (PhotonNetwork.room != null && !Utilities.IsMainMenu())
             {
                 bool oldStatus = _isObserver;
-                if (photonView != null && photonView.owner != null && photonView.owner.customProperties.ContainsKey("observer"))
+                if (photonView != null && !photonView.isMine && photonView.owner != null && photonView.owner.customProperties.ContainsKey("observer"))
                 {
                     oldStatus = (bool)photonView.owner.customProperties["observer"];
 

@@ -514,7 +514,7 @@ public class WeapBullet : MonoBehaviour
 				}
 			}
 
-			if (this.Vehicle == null || (this.Vehicle != null && this.Vehicle._Optimize == false))
+			if (this.Vehicle == null || (this.Vehicle != null && (this.Vehicle._Optimize == false || this.Vehicle.IsAIPlayer())))
 			{
 				RaycastHit hit;
 				hit = new RaycastHit();

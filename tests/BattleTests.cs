@@ -90,7 +90,7 @@ public class BattleTests : SceneTest
     public void B2_OverheatBlocksOnlyThePlayersGunUntilFullyCooled()
     {
         BattleScene s = BattleScene.Build();
-        s.Enemy.transform.position = new Vector3(0f, 0f, -300f);
+        s.Enemy.transform.position = new Vector3(200f, 0f, -300f);
         s.Run(0.1f);
         VehWeapon gun = s.Player.GetPrimaryWeapons()[0];
         VehWeapon aiGun = s.Enemy.GetPrimaryWeapons()[0];
@@ -140,6 +140,14 @@ public class BattleTests : SceneTest
         Assert.NotNull(fx);
         Assert.True(Vector3.Distance(fx.transform.position, s.Enemy.transform.position) < 25f);
         Assert.Equal(1, hud._hudAcircrafthud.HitCount);
+
+        // The AI ship turns on the player: its bullets hit too.
+        s.Enemy._orient.y = 180f;
+        s.Enemy._controlFirePrimary = true;
+        s.Run(0.2f);
+        s.Enemy._controlFirePrimary = false;
+        s.Run(1f);
+        Assert.True(s.Player._fireable._health < 100f);
     }
 
     [Fact]

@@ -48,6 +48,7 @@ public class HangarTests : SceneTest, IDisposable
 
         GameObject v = new GameObject("hangar_aircraft");
         v.SetActive(false);
+        v.transform.rotation = Quaternion.Euler(0f, 135f, 0f);
         veh = v.AddComponent<VehShip>();
         veh.isHangar = true;
         veh.PrimaryWeapons = new GameObject[1];
@@ -174,6 +175,7 @@ public class HangarTests : SceneTest, IDisposable
 
         Assert.Equal("s_b,g_b,m_b,c_b,ab_b", Fitted());
         Assert.Equal("s_b,g_b,m_b,c_b,ab_b", Slots());
+        Assert.Equal(135f, veh.transform.eulerAngles.y, 2);
         if (mode == DatabaseMode.OFFLINE)
             Assert.Equal("s_b,g_b,m_b,c_b,ab_b", Stored());
         else
@@ -358,6 +360,14 @@ public class HangarTests : SceneTest, IDisposable
         Assert.True(inv.HaveItem("g_b"));
         Assert.Equal(200, (int)wallet.GetCurency(CurrencyType.SOFT).Value);
         Assert.Equal(string.Empty, cz.lastItemBuyIdx);
+
+        // A buy the backend refuses is not fitted when the profile next comes back.
+        cz.ItemBuy("g_c", 900);
+        GameServer.GetProfile("player").money = 150;
+        PhpVersionTest.I.GetProfile();
+        Until(() => (int)wallet.GetCurency(CurrencyType.SOFT).Value == 150);
+        Assert.Equal("s_a,g_b,m_a,c_a,ab_a", Slots());
+        Assert.False(inv.HaveItem("g_c"));
     }
 
     [Fact]

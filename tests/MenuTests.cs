@@ -238,7 +238,7 @@ public class MenuTests : SceneTest, IDisposable
         var img = go.AddComponent<Image>();
         img.color = Color.red;
         var tw = go.AddComponent<TweenAlpha_StandartGUI>();
-        tw.Style = style; tw.To = 0f; tw.Speed = 1f; tw.DefaultColor = Color.red; tw.PingPongIterationMax = 1;
+        tw.Style = style; tw.To = 0f; tw.Speed = 1f; tw.PingPongIterationMax = 1;
         go.SetActive(true);
 
         EngineHost.Frame(0.5f);

@@ -174,7 +174,11 @@ public class ShipSystemsTests : SceneTest
     [Fact]
     public void B12_ObserverModeHidesTheShipAndWatchesAnotherPlayerUntilSwitchedBack()
     {
+        PhotonNetwork.CreateRoom("r");
         BattleScene s = BattleScene.Build();
+        Object.Destroy(s.Enemy.gameObject);
+        VehShip bob = s.AddShip("Bob", new Vector3(50f, 0f, 0f), false, 0);
+        s.AddShip("Carl", new Vector3(-50f, 0f, 0f), false, 1);
         HudSystemController hud = BattleHud();
         Ui<ObserverBehaviour>("Observer");
         ObserverKillCameraBehaviour watch = Ui<ObserverKillCameraBehaviour>("ObserverCamera");
@@ -184,16 +188,18 @@ public class ShipSystemsTests : SceneTest
         Assert.True(s.Player.IsObserver);
         Assert.False(s.Player.collider.enabled);
         Assert.False(s.CameraControl.gameObject.activeSelf);
-        Assert.Same(s.Enemy, watch._currentPlayerTarger);
+        Assert.Same(bob, watch._currentPlayerTarger);
         Assert.True(hud.IsObserver);
         Assert.False(hud._InputHandler.gameObject.activeSelf);
         Assert.True((bool)PhotonNetwork.player.customProperties["observer"]);
 
         s.Player.IsObserver = false;
+        Assert.False(s.Player.IsObserver);
         Assert.True(s.Player.collider.enabled);
         Assert.True(s.CameraControl.gameObject.activeSelf);
         Assert.Null(watch._currentPlayerTarger);
         Assert.True(hud._InputHandler.gameObject.activeSelf);
+        Assert.False((bool)PhotonNetwork.player.customProperties["observer"]);
     }
 
     [Fact]

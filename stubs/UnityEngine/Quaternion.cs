@@ -63,12 +63,6 @@ namespace UnityEngine
             return angle;
         }
 
-        // Old API: the Euler angles in radians.
-        public Vector3 ToEuler()
-        {
-            return eulerAngles * Mathf.Deg2Rad;
-        }
-
         public static Quaternion Euler(float x, float y, float z)
         {
             return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
