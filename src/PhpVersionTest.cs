@@ -20,57 +20,57 @@ public class PhpVersionTest : MonoBehaviour
 
     public void GetProfile(string s = "")
     {
-        Send("profile.php", OnProfile);
+        Send("profile.php", OnProfile, null);
     }
 
     public void BuyItem(string idx, int price, int priceGold, int cnt)
     {
-        Send("buy.php", OnBuy, "idx", idx, "price", price, "gold", priceGold, "cnt", cnt);
+        Send("buy.php", OnBuy, OnBuyRefused, "idx", idx, "price", price, "gold", priceGold, "cnt", cnt);
     }
 
     public void AddItem(string idx, int cnt)
     {
-        Send("additem.php", null, "idx", idx, "cnt", cnt);
+        Send("additem.php", null, null, "idx", idx, "cnt", cnt);
     }
 
     public void SetSMX(string smx)
     {
-        Send("smx.php", null, "smx", smx);
+        Send("smx.php", null, null, "smx", smx);
     }
 
     public void AddKillRewards(int frags, int money)
     {
-        Send("reward.php", null, "frags", frags, "money", money);
+        Send("reward.php", null, null, "frags", frags, "money", money);
     }
 
     public void GetLeads()
     {
-        Send("leaders.php", OnLeaders);
+        Send("leaders.php", OnLeaders, null);
     }
 
     public void GetFleets()
     {
-        Send("fleet.php", OnFleets);
+        Send("fleet.php", OnFleets, null);
     }
 
     public void CreateFleet(string name)
     {
-        Send("createfleet.php", OnFleetCreated, "name", name);
+        Send("createfleet.php", OnFleetCreated, null, "name", name);
     }
 
-    // fields are name, value pairs sent after the player id.
-    void Send(string page, Action<string> onAnswer, params object[] fields)
+    // fields are name, value pairs sent after the player id; onError runs when the request fails.
+    void Send(string page, Action<string> onAnswer, Action onError, params object[] fields)
     {
         WWWForm form = new WWWForm();
         form.AddField("id", _playerId);
         for (int i = 0; i < fields.Length; i += 2)
             form.AddField((string)fields[i], fields[i + 1].ToString());
 
-        BB_RequestOperator.instance.AddRequest(Request(page, form, onAnswer));
+        BB_RequestOperator.instance.AddRequest(Request(page, form, onAnswer, onError));
         BB_RequestOperator.instance.StartOperator();
     }
 
-    IEnumerator Request(string page, WWWForm form, Action<string> onAnswer)
+    IEnumerator Request(string page, WWWForm form, Action<string> onAnswer, Action onError)
     {
         WWW www = new WWW(GlobalSettings.ServerUrl + page, form);
         yield return www;
@@ -78,9 +78,8 @@ public class PhpVersionTest : MonoBehaviour
         if (!string.IsNullOrEmpty(www.error))
         {
             Debug.LogError(page + ": " + www.error + " " + www.text);
-            // A refused buy leaves nothing to fit when the profile comes back.
-            if (page == "buy.php")
-                BB_Customizer.instance.SetLastItemDbx(string.Empty);
+            if (onError != null)
+                onError();
             yield break;
         }
 
@@ -104,6 +103,12 @@ public class PhpVersionTest : MonoBehaviour
     void OnBuy(string answer)
     {
         BB_Customizer.instance.OnBuyItem();
+    }
+
+    // A refused buy leaves nothing to fit when the profile comes back.
+    void OnBuyRefused()
+    {
+        BB_Customizer.instance.SetLastItemDbx(string.Empty);
     }
 
     void OnLeaders(string answer)
