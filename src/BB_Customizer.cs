@@ -621,7 +621,7 @@ public class BB_Customizer : MonoBehaviour
         LodoutItems_Reload();
 
         //Set New Equip Part
-        if (lastItemBuyIdx != string.Empty)
+        if (!string.IsNullOrEmpty(lastItemBuyIdx))
         {
             UseItemByDBX(lastItemBuyIdx, string.Empty, true);
             lastItemBuyIdx = string.Empty;
@@ -736,8 +736,9 @@ public class BB_Customizer : MonoBehaviour
                     }
         }
         Debug.Log("Preview Process: Saved Last: " + LastPewviewableItemIdx);
-        // skipBuyed true puts the item on even if it was not bought.
-        UseItemByDBX(idx, smx, true,true); // Принудительно ставим даже если не куплено
+        // skipBuyed true puts the item on even if it was not bought; save false keeps it out of
+        // the last equipment.
+        UseItemByDBX(idx, smx, true,true,false); // Принудительно ставим даже если не куплено
 
         BB_LodoutCamera.instance.SetCustomizeRotateMode(true);
 

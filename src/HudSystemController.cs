@@ -66,6 +66,10 @@ public class HudSystemController : MonoBehaviour
 		{
 			while(gmode.GlobalPlayer == null) yield return null;
 		}
+		else
+		{
+			yield break;
+		}
 		HudSystem.LocalPlayer = gmode.GlobalPlayer.transform;
 
 		_radarSystem = GetComponent<RadarSystem>();

@@ -28,6 +28,18 @@ public class ObserverKillCameraBehaviour : MonoBehaviour
 
     public void NextPlayerTarget()
     {
+        StepPlayerTarget(1);
+    }
+
+    public void PrevPlayerTarget()
+    {
+        StepPlayerTarget(-1);
+    }
+
+    // Moves the watched player along the list by step, wrapping round; with none watched yet, to
+    // the first.
+    void StepPlayerTarget(int step)
+    {
         List<VehShip> vehicles = GetObservablePlayers();
 
         if (vehicles.Count == 0)
@@ -36,8 +48,9 @@ public class ObserverKillCameraBehaviour : MonoBehaviour
             return;
         }
 
-        int index = vehicles.IndexOf(_currentPlayerTarger) + 1;
-        _currentPlayerTarger = vehicles[index % vehicles.Count];
+        int index = vehicles.IndexOf(_currentPlayerTarger);
+        index = index < 0 ? 0 : index + step;
+        _currentPlayerTarger = vehicles[(index + vehicles.Count) % vehicles.Count];
     }
 
     void LateUpdate()

@@ -89,7 +89,7 @@ public class Targetable : MonoBehaviour
     #region Update ally for popup
     /// <summary>
     /// Waits until GameMode has a local player, then colours allies and builds the "owner(model)"
-    /// label. With no GameMode instance, gmode is null when it is read after the loop.
+    /// label. With no GameMode instance, it ends without either.
     /// </summary>
     IEnumerator SearchPlayer()
     {
@@ -97,6 +97,10 @@ public class Targetable : MonoBehaviour
         if (gmode != null)
         {
             while (gmode.GlobalPlayer == null) yield return null;
+        }
+        else
+        {
+            yield break;
         }
         _globalPlayer = gmode.GlobalPlayer;
 
@@ -146,11 +150,13 @@ public class Targetable : MonoBehaviour
     #endregion Update ally for popup
 
     /// <summary>
-    /// OnEnable runs before Start, so _isGlobalPlayer is still false on the first call and the
-    /// local player's object is registered too.
+    /// OnEnable runs before Start, so the global-player flag is read here too, and the local
+    /// player's object is not registered.
     /// </summary>
     void OnEnable()
     {
+        Player player = GetComponent<Player>();
+        _isGlobalPlayer = player != null && player.IsGlobalPlayer;
         AddToTargets();
     }
 

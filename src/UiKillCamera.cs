@@ -76,9 +76,8 @@ public class UiKillCamera : MonoBehaviour
 		if(vehicle != null)
 		{
 			ship = vehicle._ship;
-			// This reads _ship without a null check, so a vehicle whose ship has not yet been
-			// assigned throws here.
-			KillerShip.sprite = ship._shipIcon;
+			if (ship != null)
+				KillerShip.sprite = ship._shipIcon;
 		}
 		KillerShip.gameObject.SetActive(ship != null);
 		#endregion Ship image

@@ -205,8 +205,7 @@ public class UiObserver : MonoBehaviour
 
     public void PrevPlayer()
     {
-        // This calls NextPlayerTarget, so it moves the same way as NextPlayer.
-        _killCamera.NextPlayerTarget();
+        _killCamera.PrevPlayerTarget();
     }
 
     public void ChangeToOtherTeam()

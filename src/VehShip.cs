@@ -1035,9 +1035,9 @@ public class VehShip : Photon.MonoBehaviour
 
     void ShipCollide(RaycastHit hit)
     {
-        _orient.x = (Quaternion.FromToRotation(Vector3.up, hit.normal).x) - 90;
-        _orient.y = (Quaternion.FromToRotation(Vector3.up, hit.normal).y);
-        _orient.z = (Quaternion.FromToRotation(Vector3.up, hit.normal).z);
+        _orient.x = (Quaternion.FromToRotation(Vector3.up, hit.normal).eulerAngles.x) - 90;
+        _orient.y = (Quaternion.FromToRotation(Vector3.up, hit.normal).eulerAngles.y);
+        _orient.z = (Quaternion.FromToRotation(Vector3.up, hit.normal).eulerAngles.z);
 
         NetworkDamageHim(gameObject, _fireable.GetHealthMax() * ((_forwardSpeed / 2f) + (_forsageSpeed / 2f)) / 2f, "KAMIKADZE STRIKE");
 
@@ -1174,10 +1174,10 @@ public class VehShip : Photon.MonoBehaviour
                         _vehicleTargetNet = PhotonPlayer.Find(p.ownerId);
                 }
 
-                if (offset > 0.8f)
+                if (offset > 0.8f && index < _vehicleTargetSec.Length)
                 {
-                    ++index;
                     _vehicleTargetSec[index] = t.gameObject;
+                    ++index;
                 }
             }
         }
@@ -1490,6 +1490,10 @@ public class VehShip : Photon.MonoBehaviour
         if (_engineSound != null)
         {
             _engineSound.volume = 0.1f + _orientAX * 2f;
+        }
+
+        if (_forsageSound != null)
+        {
             _forsageSound.volume = _forsageSpeed;
         }
 
@@ -1643,7 +1647,7 @@ public class VehShip : Photon.MonoBehaviour
         RaycastHit hit;
         if (Physics.Linecast(transform.position, Camera.main.transform.position, out hit))
         {
-            distance -= hit.distance;
+            distance = hit.distance;
         }
 
         Vector3 negDistance = new Vector3(0f, 0f, -distance);
@@ -1989,7 +1993,7 @@ public class VehShip : Photon.MonoBehaviour
         }
 
         GameObject newShip = Instantiate(ship, transform.position, transform.rotation) as GameObject;
-        if (Aero.transform != null)
+        if (Aero != null)
         {
             newShip.transform.parent = Aero.transform;
         }
@@ -2091,7 +2095,7 @@ public class VehShip : Photon.MonoBehaviour
 
         newWeapon.GetComponent<VehWeapon>().Vehicle = this;
 
-        if (Aero.transform != null)
+        if (Aero != null)
         {
             newWeapon.transform.parent = Aero.transform;
         }
@@ -2126,7 +2130,7 @@ public class VehShip : Photon.MonoBehaviour
 
         newWeapon.GetComponent<VehWeapon>().Vehicle = this;
 
-        if (Aero.transform != null)
+        if (Aero != null)
         {
             newWeapon.transform.parent = Aero.transform;
         }
@@ -2217,8 +2221,6 @@ public class VehShip : Photon.MonoBehaviour
                     {
                         RewardItem killRewardItem = _rewardTracker.AddReward(killReward._rewardName, (int)killReward._level, true);
                         ObscuredInt rewardValue = killRewardItem.GetRewardValue(cType);
-
-                        Hashtable_AddValue(1, 0, rewardValue);
 
                         OnKIllEvent(rewardValue);
 
@@ -2912,9 +2914,9 @@ public class VehShip : Photon.MonoBehaviour
         if (!Physics.Raycast(ship_ray, out ship_hit))
             return;
 
-        _orient.x = (Quaternion.FromToRotation(Vector3.up, ship_hit.normal).x) - 90;
-        _orient.y = (Quaternion.FromToRotation(Vector3.up, ship_hit.normal).y);
-        _orient.z = (Quaternion.FromToRotation(Vector3.up, ship_hit.normal).z);
+        _orient.x = (Quaternion.FromToRotation(Vector3.up, ship_hit.normal).eulerAngles.x) - 90;
+        _orient.y = (Quaternion.FromToRotation(Vector3.up, ship_hit.normal).eulerAngles.y);
+        _orient.z = (Quaternion.FromToRotation(Vector3.up, ship_hit.normal).eulerAngles.z);
 
         float kamikadzeDmg = 1f;
 
@@ -3027,7 +3029,7 @@ public class VehShip : Photon.MonoBehaviour
         if (_ship == null)
         {
             GameObject newShip = Instantiate(BB_Customizer.instance.GetItemFromClass(Weapons), transform.position, transform.rotation) as GameObject;
-            if (Aero.transform != null)
+            if (Aero != null)
             {
                 newShip.transform.parent = Aero.transform;
             }
@@ -3083,7 +3085,7 @@ public class VehShip : Photon.MonoBehaviour
             GameObject newWeapon = Instantiate(BB_Customizer.instance.GetItemFromClass(Weapons), transform.position, transform.rotation) as GameObject;
             newWeapon.GetComponent<VehWeapon>().Vehicle = this;
 
-            if (Aero.transform != null)
+            if (Aero != null)
             {
                 newWeapon.transform.parent = Aero.transform;
             }
@@ -3110,7 +3112,7 @@ public class VehShip : Photon.MonoBehaviour
             GameObject newWeapon = Instantiate(BB_Customizer.instance.GetItemFromClass(Weapons), transform.position, transform.rotation) as GameObject;
             newWeapon.GetComponent<VehWeapon>().Vehicle = this;
 
-            if (Aero.transform != null)
+            if (Aero != null)
             {
                 newWeapon.transform.parent = Aero.transform;
             }

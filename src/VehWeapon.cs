@@ -163,6 +163,7 @@ public class VehWeapon : MonoBehaviour {
                 if (ship == null)
                 {
                     Debug.LogError("Ship is null for pilons");
+                    return;
                 }
 
                 MainPilons.Clear();
@@ -663,7 +664,7 @@ public class VehWeapon : MonoBehaviour {
                 _weaponbullet.GetComponent<WeapBullet>().SetProjectileInfo(Vehicle, this, targetForce, _bulletDamage[0], _bulletDamage[1], GetComponent<BB_Item>().GetItemName(), GunBulletFalling);
             }
 
-            if (!Vehicle._Optimize && effectsState)
+            if (Vehicle != null && !Vehicle._Optimize && effectsState)
             {
                 if (_WeaponFireEffect != null)
                 {
@@ -725,9 +726,9 @@ public class VehWeapon : MonoBehaviour {
             if (_overheatCul >= _overheatCullingDelayMax)
             {
                 _overheat -= _overheatCulling;
-                // The overheated flag clears only when heat falls below 0, so a gun cooled from 1
-                // in steps of 0.1 stays blocked until it fully cools.
-                if (_overheat < 0)
+                // The overheated flag clears only when heat falls to 0 or below, so a gun cooled
+                // from 1 in steps of 0.1 stays blocked until it fully cools.
+                if (_overheat <= 0)
                 {
                     _overheat = 0;
                     _overheaded = false;

@@ -623,9 +623,9 @@ public class WeapBullet : MonoBehaviour
 
 			if (useScorch == true && this._BulletScorch != null && this.Vehicle != null && this.Vehicle._Optimize == false && fxState == true)
 			{
-				// The scorch is shifted slightly toward the world origin so it sits just off the
+				// The scorch is shifted slightly along the surface normal so it sits just off the
 				// surface, and is rotated to match the surface normal.
-				GameObject gameObject = Instantiate(this._BulletScorch, hit.point - hit.point * 0.001f, Quaternion.FromToRotation(Vector3.up, hit.normal)) as GameObject;
+				GameObject gameObject = Instantiate(this._BulletScorch, hit.point + hit.normal * 0.001f, Quaternion.FromToRotation(Vector3.up, hit.normal)) as GameObject;
 				Destroy(gameObject, this._scorchDestroyDelay);
 				if (gameObject != null)
 				{

@@ -100,17 +100,18 @@ public class BattleTests : SceneTest
             s.Run(0.02f);
         int ammo = gun.Weapon_GetAmmoCnt();
         Assert.Equal(1f, gun.GetWeaponOverheat());
+        gun._overheatCulling = 0.25f;
 
         s.Run(1f);
         Assert.Equal(ammo, gun.Weapon_GetAmmoCnt());
         Assert.Equal(0f, aiGun.GetWeaponOverheat());
         Assert.True(aiGun.Weapon_GetAmmoCnt() < ammo);
 
-        // It may fire again only once fully cooled.
+        // It may fire again only once fully cooled, in steps that end exactly at 0.
         s.Player._controlFirePrimary = false;
-        s.Run(7.5f);
+        s.Run(1.5f);
         Assert.True(gun.GetWeaponOverheatState());
-        s.Run(2f);
+        s.Run(1f);
         Assert.False(gun.GetWeaponOverheatState());
         s.Player._controlFirePrimary = true;
         s.Run(0.3f);
@@ -228,6 +229,10 @@ public class BattleTests : SceneTest
         Assert.Equal(1, s.Mode.GetComponent<GameModeBase>()._killedObjects);
         Assert.Equal("Ace [M61 Vulcan]", log.Lines.Single());
         Assert.Equal("50", hud._hudAcircrafthud._killEffect.LastText);
+
+        s.Player.OfflineKill(new KillReward { _rewardName = "Kill", _rewardCosts = { CurrencyType.SOFT } }, "M61 Vulcan");
+        Assert.Equal(2, Score(CustomProperties.FRAG_SCORE));
+        Assert.Equal(100, Score(CustomProperties.POINTS_SCORE));
     }
 
     [Fact]
@@ -242,6 +247,7 @@ public class BattleTests : SceneTest
         s.Run(1f);
         VehicelTargetibles target = p.VehicleTargets.Single();
         Assert.Same(s.Enemy.gameObject, target.Target.gameObject);
+        Assert.Same(s.Enemy.gameObject, p._vehicleTargetSec[0]);
         Assert.False(target.Locked);
         Assert.False(hud._missileHighlighter.State);
         AudioSource lockSource = Object.FindObjectsOfType<AudioSource>().Single(a => a.loop);
@@ -290,7 +296,6 @@ public class BattleTests : SceneTest
         launcher.TargetibleSimultaneously = order;
         launcher.TargetCountMax = 3;
         launcher._lauchCnt = 2;
-        launcher._onlyFoTarget = false;
         s.AddShip("Enemy2", new Vector3(5f, 0f, 300f), true, 1);
         s.AddShip("Enemy3", new Vector3(-5f, 0f, 300f), true, 1);
         s.Run(1.6f);

@@ -21,6 +21,7 @@ public class BattleUiTests : SceneTest
 
         Assert.Contains(ally, s.Mode.Targets);
         Assert.Contains(enemy, s.Mode.Targets);
+        Assert.DoesNotContain(s.Player.GetComponent<Targetable>(), s.Mode.Targets);
         Assert.Equal(new[] { enemy._hudInfo, ally._hudInfo }, hud.HudSystem.HudList);
         Assert.Equal("Bob(F-16)", ally._hudInfo.m_Text);
         Assert.Equal(Color.green, ally._hudInfo.m_Color);

@@ -74,6 +74,8 @@ public class RewardTests : SceneTest
         var w = DoubleAward(ShowResult.Failed);
         Assert.Equal(150, Coins());
         Assert.False(w._doubleRewardRectTransform.gameObject.activeSelf);
+        w.OnClickClose();
+        Assert.False(w.transform.parent.gameObject.activeSelf);
     }
 
     [Fact]
