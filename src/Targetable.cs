@@ -42,8 +42,14 @@ public class Targetable : MonoBehaviour
     }
     #endregion Targetable IsFitsInCamera
 
+    /// <summary>
+    /// OnEnable runs before Start, so the global-player flag is read here, before the first
+    /// AddToTargets, and the local player's object is not registered.
+    /// </summary>
     void Awake()
     {
+        _player = GetComponent<Player>();
+        _isGlobalPlayer = _player != null && _player.IsGlobalPlayer;
     }
 
     /// <summary>
@@ -149,14 +155,8 @@ public class Targetable : MonoBehaviour
     }
     #endregion Update ally for popup
 
-    /// <summary>
-    /// OnEnable runs before Start, so the global-player flag is read here too, and the local
-    /// player's object is not registered.
-    /// </summary>
     void OnEnable()
     {
-        Player player = GetComponent<Player>();
-        _isGlobalPlayer = player != null && player.IsGlobalPlayer;
         AddToTargets();
     }
 
